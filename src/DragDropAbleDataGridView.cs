@@ -1,0 +1,463 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Collections.Generic;
+using System.ComponentModel;
+
+public class ErrorEventArgs:EventArgs
+{
+	public readonly long ErrNum;
+
+	public ErrorEventArgs(long Err)
+	{
+		this.ErrNum = Err;
+	}
+}
+
+/// <summary>
+/// Grid whose selected rows can be moved by drag and drop, or cut or copied and pasted when
+/// unbound. A red line marks the drop position.
+/// </summary>
+public class DragDropAbleDataGridView:DataGridView
+{
+	private List<DataGridViewRow> dataGridRowBuffer = new List<DataGridViewRow>();
+	private BindingList<object> dataGridBuffer = new BindingList<object>();
+	private bool onCellMouseDownCanceled;
+	private bool copyWithRemoving;
+	private Color dataGridViewColor;
+	private Timer dataGridViewEffectDelay;
+	private bool dragAndDropToDataGridView = false;
+	public bool externDragDropAbility = true;
+	private Rectangle DragDropRectangle;
+	private int dragDropCurrentIndex = -1;
+	private int dragDropSourceIndex;
+	private DataGridViewRow currentRow;
+
+	public DragDropAbleDataGridView()
+	{
+		AllowDrop = true;
+	}
+
+	protected override void OnCellDoubleClick(DataGridViewCellEventArgs e)
+	{
+		if (e.ColumnIndex != -1 && e.RowIndex != -1)
+		{
+			try {
+				BeginEdit(true);
+			}
+			catch {
+			}
+		}
+		else {
+			EndEdit();
+		}
+		base.OnCellDoubleClick(e);
+	}
+
+	protected override void OnCellClick(DataGridViewCellEventArgs e)
+	{
+		if (e.ColumnIndex == -1 || e.RowIndex == -1) {
+			EndEdit();
+		}
+		base.OnCellClick(e);
+	}
+
+	/// <summary>
+	/// Return only ends the edit and is consumed, so the grid does not step to the next row.
+	/// ProcessDataGridViewKey below does the same for the other key path.
+	/// </summary>
+	protected override bool ProcessDialogKey(Keys keyData)
+	{
+		if ((keyData & Keys.KeyCode) == Keys.Return)
+		{
+			EndEdit();
+			return true;
+		}
+		return base.ProcessDialogKey(keyData);
+	}
+
+	protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+	{
+		if (e.KeyCode == Keys.Return)
+		{
+			EndEdit();
+			return true;
+		}
+		return base.ProcessDataGridViewKey(e);
+	}
+
+	/// <summary>
+	/// A plain left press on an already selected row is held back, so a multi-row selection
+	/// survives long enough to start a drag. OnCellMouseUp replays it if no drag happened.
+	/// </summary>
+	protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
+	{
+		if (e.Button == MouseButtons.Left)
+		{
+			// With Ctrl or Shift, base selection runs first. Then every row that has a selected
+			// cell is selected whole, so selection always covers full rows.
+			if (Control.ModifierKeys != Keys.Control && Control.ModifierKeys != Keys.Shift)
+			{
+				if (e.RowIndex != -1 && Rows[e.RowIndex].Selected)
+				{
+					this.onCellMouseDownCanceled = true;
+					return;
+				}
+			}
+			else {
+				base.OnCellMouseDown(e);
+				if (e.RowIndex == -1 || e.ColumnIndex == -1)
+				{
+					return;
+				}
+				Rows[e.RowIndex].Selected = Rows[e.RowIndex].Cells[e.ColumnIndex].Selected;
+				foreach (DataGridViewCell dataGridViewCell in SelectedCells)
+				{
+					if (dataGridViewCell.RowIndex != e.RowIndex && !Rows[dataGridViewCell.RowIndex].Selected)
+					{
+						Rows[dataGridViewCell.RowIndex].Selected = true;
+					}
+				}
+				return;
+			}
+		}
+		// A right press on an unselected row selects only that row. On a selected row it keeps the
+		// current selection.
+		if (e.Button == MouseButtons.Right && e.RowIndex != -1 && !Rows[e.RowIndex].Selected)
+		{
+			ClearSelection();
+			Rows[e.RowIndex].Selected = true;
+		}
+		base.OnCellMouseDown(e);
+	}
+
+	protected override void OnCellMouseUp(DataGridViewCellMouseEventArgs e)
+	{
+		if (e.Button != MouseButtons.Left)
+		{
+			return;
+		}
+		// The press withheld in OnCellMouseDown is applied only now, so a click without a drag
+		// still selects just this row.
+		if (this.onCellMouseDownCanceled)
+		{
+			this.onCellMouseDownCanceled = false;
+			base.OnCellMouseDown(e);
+		}
+		base.OnCellMouseUp(e);
+	}
+
+	/// <summary>
+	/// Works only on unbound grids. The buffer holds the row objects themselves, and
+	/// copyWithRemoving marks a cut.
+	/// </summary>
+	public void CopySelected(bool copyWithRemoving)
+	{
+		if (DataSource != null)
+		{
+			return;
+		}
+		if (SelectedRows.Count == 0)
+		{
+			return;
+		}
+		dataGridRowBuffer.Clear();
+		foreach (DataGridViewRow dataGridViewRow in SelectedRows)
+		{
+			dataGridRowBuffer.Add(dataGridViewRow);
+		}
+		this.copyWithRemoving = copyWithRemoving;
+		ShopCopyEffect();
+	}
+
+	/// <summary>
+	/// Briefly blacks the grid lines and hides the border as feedback. The timer is created once
+	/// and reused.
+	/// </summary>
+	public void ShopCopyEffect()
+	{
+		this.dataGridViewColor = GridColor;
+		GridColor = Color.Black;
+		BorderStyle = BorderStyle.None;
+		if (this.dataGridViewEffectDelay == null)
+		{
+			this.dataGridViewEffectDelay = new Timer();
+			this.dataGridViewEffectDelay.Interval = 200;
+			this.dataGridViewEffectDelay.Tick += this.dataGridViewEffectDelay_Tick;
+		}
+		this.dataGridViewEffectDelay.Start();
+	}
+
+	private void dataGridViewEffectDelay_Tick(object sender, EventArgs e)
+	{
+		((Timer)sender).Stop();
+		GridColor = this.dataGridViewColor;
+		BorderStyle = BorderStyle.FixedSingle;
+	}
+
+	/// <summary>
+	/// Rows are inserted after the current row, or at the end if there is none. Every buffered row
+	/// goes in at the same index.
+	/// </summary>
+	public void PasteSelected()
+	{
+		if (DataSource != null)
+		{
+			return;
+		}
+		if (dataGridBuffer.Count == 0)
+		{
+			return;
+		}
+		int num = Rows.Count;
+		if (CurrentRow != null)
+		{
+			num = CurrentRow.Index + 1;
+		}
+		// The flag is cleared here, so a later paste of the same buffer takes the copy branch.
+		if (this.copyWithRemoving)
+		{
+			this.copyWithRemoving = false;
+			foreach (DataGridViewRow dataGridViewRow in SelectedRows)
+			{
+				Rows.Remove(dataGridViewRow);
+			}
+			foreach (DataGridViewRow row in this.dataGridRowBuffer)
+			{
+				Rows.Insert(num, row);
+			}
+		}
+		else {
+			foreach (DataGridViewRow dataGridViewRow2 in this.dataGridRowBuffer)
+			{
+				Rows.Insert(num, new object[]
+				{
+					dataGridViewRow2.Clone()
+				});
+			}
+		}
+	}
+
+	/// <summary>
+	/// External file drops set dragAndDropToDataGridView. OnDragOver then only tracks the marker.
+	/// externDragDropAbility false refuses the drop.
+	/// </summary>
+	protected override void OnDragEnter(DragEventArgs e)
+	{
+		if (e.Data.GetDataPresent(DataFormats.FileDrop, false))
+		{
+			this.dragAndDropToDataGridView = true;
+			if (!this.externDragDropAbility)
+			{
+				e.Effect = DragDropEffects.None;
+			}
+			else {
+				e.Effect = DragDropEffects.Copy;
+			}
+		}
+		base.OnDragEnter(e);
+	}
+
+	/// <summary>
+	/// A drag starts only once the pointer leaves a DragSize box centred on the press point, so
+	/// small jitter stays a click. An empty box means no drag. currentRow is kept so a bound move
+	/// can restore the current cell.
+	/// </summary>
+	protected override void OnMouseDown(MouseEventArgs e)
+	{
+		this.dragAndDropToDataGridView = false;
+		if (AllowDrop)
+		{
+			if (HitTest(e.X, e.Y).RowIndex > -1)
+			{
+				Size dragSize = SystemInformation.DragSize;
+				this.DragDropRectangle = new Rectangle(new Point(e.X - dragSize.Width / 2, e.Y - dragSize.Height / 2), dragSize);
+				this.dragDropSourceIndex = HitTest(e.X, e.Y).RowIndex;
+				this.currentRow = CurrentRow;
+			}
+			else {
+				this.DragDropRectangle = Rectangle.Empty;
+			}
+		}
+		else {
+			this.DragDropRectangle = Rectangle.Empty;
+		}
+		base.OnMouseDown(e);
+	}
+
+	protected override void OnMouseMove(MouseEventArgs e)
+	{
+		if (AllowDrop && (e.Button & MouseButtons.Left) == MouseButtons.Left && this.DragDropRectangle != Rectangle.Empty && !this.DragDropRectangle.Contains(e.X, e.Y))
+		{
+			EndEdit();
+			// The payload is SelectedRows, but OnDragDrop reads SelectedRows directly rather than
+			// the payload.
+			DoDragDrop(SelectedRows, DragDropEffects.Move);
+		}
+		base.OnMouseMove(e);
+	}
+
+	protected override void OnDragOver(DragEventArgs e)
+	{
+		if (!this.dragAndDropToDataGridView)
+		{
+			if (AllowDrop)
+			{
+				Point point = PointToClient(new Point(e.X, e.Y));
+				DataGridView.HitTestInfo hitTestInfo = HitTest(point.X, point.Y);
+				int num = hitTestInfo.RowIndex;
+				// Below the last row the target is Rows.Count, an append. The column header
+				// refuses the drop.
+				if (num == -1)
+				{
+					if (hitTestInfo.Type == DataGridViewHitTestType.ColumnHeader)
+					{
+						e.Effect = DragDropEffects.None;
+						return;
+					}
+					num = Rows.Count;
+				}
+				e.Effect = DragDropEffects.Move;
+				// Keeps whole rows selected during the drag, since selected cells may cover rows
+				// only partly.
+				foreach (DataGridViewCell dataGridViewCell in SelectedCells)
+				{
+					if (!Rows[dataGridViewCell.RowIndex].Selected)
+					{
+						Rows[dataGridViewCell.RowIndex].Selected = true;
+					}
+				}
+				// Repaints only when the marker moves, which avoids constant redraws.
+				if (this.dragDropCurrentIndex != num)
+				{
+					this.dragDropCurrentIndex = num;
+					Invalidate();
+				}
+			}
+		}
+		else {
+			Point point2 = PointToClient(new Point(e.X, e.Y));
+			DataGridView.HitTestInfo hitTestInfo2 = HitTest(point2.X, point2.Y);
+			int num2 = hitTestInfo2.RowIndex;
+			if (this.dragDropCurrentIndex != num2)
+			{
+				this.dragDropCurrentIndex = num2;
+				Invalidate();
+			}
+		}
+		base.OnDragOver(e);
+	}
+
+	/// <summary>
+	/// The line is drawn above the target row. For an append index it is drawn along cell bottoms.
+	/// </summary>
+	protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
+	{
+		if (this.dragDropCurrentIndex > -1)
+		{
+			if (e.RowIndex == this.dragDropCurrentIndex && this.dragDropCurrentIndex < RowCount)
+			{
+				Pen pen = new Pen(Color.Red, 3f);
+				e.Graphics.DrawLine(pen, e.CellBounds.Left, e.CellBounds.Top - 1, e.CellBounds.Right, e.CellBounds.Top - 1);
+			}
+			else if (this.dragDropCurrentIndex >= RowCount)
+			{
+				Pen pen2 = new Pen(Color.Red, 3f);
+				e.Graphics.DrawLine(pen2, e.CellBounds.Left, e.CellBounds.Bottom - 1, e.CellBounds.Right, e.CellBounds.Bottom - 1);
+			}
+		}
+		base.OnCellPainting(e);
+	}
+
+	protected override void OnDragDrop(DragEventArgs e)
+	{
+		// Cleared first so the repaint after the move shows no marker.
+		this.dragDropCurrentIndex = -1;
+		Point point = PointToClient(new Point(e.X, e.Y));
+		DataGridView.HitTestInfo hitTestInfo = HitTest(point.X, point.Y);
+		int num = hitTestInfo.RowIndex;
+		if (num == -1 && hitTestInfo.Type != DataGridViewHitTestType.ColumnHeader)
+		{
+			num = Rows.Count;
+		}
+		// Internal moves only, and only with at least two rows.
+		if (!e.Data.GetDataPresent(DataFormats.FileDrop, false) && e.Effect == DragDropEffects.Move && SelectedRows.Count != 0 && Rows.Count > 1)
+		{
+			if (DataSource == null)
+			{
+				foreach (DataGridViewRow dataGridViewRow in SelectedRows)
+				{
+					DataGridViewRow dataGridViewRow2 = dataGridViewRow;
+					Rows.Remove(dataGridViewRow);
+					Rows.Insert(num, dataGridViewRow2);
+				}
+			}
+			else {
+				// Bound grid: items are moved inside the data source through a BindingSource
+				// wrapped around it.
+				object obj = null;
+				BindingSource bindingSource = new BindingSource();
+				BindingSource bindingSource2 = new BindingSource();
+				bindingSource2.DataSource = DataSource;
+				foreach (object obj2 in SelectedRows)
+				{
+					DataGridViewRow dataGridViewRow3 = (DataGridViewRow)obj2;
+					// Each removal above the target shifts it up. Example: rows 1 and 2 dragged to
+					// index 5 leave a target of 3.
+					if (num > dataGridViewRow3.Index)
+					{
+						num--;
+					}
+					object track = bindingSource2[dataGridViewRow3.Index];
+					bindingSource.Add(track);
+					// Remembers the data item of the row that was current at mouse down, so the
+					// current cell can follow it.
+					if (Rows[dataGridViewRow3.Index] == this.currentRow)
+					{
+						obj = track;
+					}
+					bindingSource2.RemoveAt(dataGridViewRow3.Index);
+				}
+				if (num < 0)
+				{
+					num = 0;
+					num = bindingSource2.Count;
+				}
+				else if (num >= bindingSource2.Count)
+				{
+					num = bindingSource2.Count;
+				}
+				bool flag = false;
+				foreach (object obj3 in bindingSource)
+				{
+					object track2 = obj3;
+					bindingSource2.Insert(num, track2);
+					if (track2 == obj)
+					{
+						if (CurrentCell != null)
+						{
+							CurrentCell = this[CurrentCell.ColumnIndex, num];
+							CancelEdit();
+						}
+						flag = true;
+					}
+				}
+				if (!flag && CurrentCell != null)
+				{
+					CurrentCell = this[CurrentCell.ColumnIndex, num];
+					CancelEdit();
+				}
+				ClearSelection();
+				// Reselects the moved block, starting at the target index.
+				for (int i = 0; i < bindingSource.Count; i++)
+				{
+					int index2 = num++;
+					Rows[index2].Selected = true;
+				}
+				bindingSource.Clear();
+				DataSource = DataSource;
+			}
+		}
+		base.OnDragDrop(e);
+	}
+}
