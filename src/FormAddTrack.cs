@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using ReporterTrackLoader;
 
 /// <summary>
 /// Dialog to name or rename a track. The caller sets tracks before Create is used and reads

@@ -10,6 +10,7 @@ using GMap.NET.WindowsForms.Markers;
 
 using System.Resources;
 using System.Drawing;
+using ReporterTrackLoader;
 
 public partial class GMapForm : Form
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Xml;
+using ReporterTrackLoader;
 
 [XmlRootAttribute("Project", IsNullable=true)]
 public class Project : IEquatable<Project>

@@ -1656,7 +1656,7 @@ namespace ReporterTrackLoader
             // The caption shows only the major and minor numbers of the assembly version.
             string version  = System.Reflection.Assembly.GetExecutingAssembly ().GetName ().Version.Major.ToString ()
                             + "." + System.Reflection.Assembly.GetExecutingAssembly ().GetName ().Version.Minor.ToString ()
-                            + " - ";
+                            + " -";
             Text = defaultCaption + version + " (" + prjName + ")";
             }
         private void AddTrack() {

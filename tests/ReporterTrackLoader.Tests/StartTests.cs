@@ -1,0 +1,20 @@
+using System.Windows.Forms;
+using ReporterTrackLoader;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void MainWindowOpensWithNewEmptyProject()
+    {
+        Ui.Run(() => {
+            FormMain form = new FormMain();
+            form.Show();
+            Application.DoEvents();
+            Assert.Equal("Редактор маршрутов 1.0 - (Новый проект)", form.Text);
+            Assert.Equal(0, Ui.Get<ListBox>(form, "listBoxTracks").Items.Count);
+            Assert.Equal(0, Ui.Get<DataGridView>(form, "dataGridViewStops").Rows.Count);
+            form.Dispose();
+            });
+    }
+}

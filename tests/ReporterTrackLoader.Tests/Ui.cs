@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs test code on its own STA thread, reaches the forms' private members, answers the modal
+/// dialogs the code opens and makes WAV files.
+/// </summary>
+static class Ui
+{
+    const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+    public static void Run(Action action)
+    {
+        Exception error = null;
+        Thread thread = new Thread(() => {
+            try { action(); }
+            catch (Exception e) { error = e; }
+            });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        thread.Join();
+        if (error != null)
+            ExceptionDispatchInfo.Capture(error).Throw();
+    }
+
+    public static T Get<T>(object obj, string name)
+    {
+        Type type = obj as Type ?? obj.GetType();
+        for (; type != null; type = type.BaseType) {
+            FieldInfo field = type.GetField(name, ANY);
+            if (field != null)
+                return (T)field.GetValue(obj is Type ? null : obj);
+            PropertyInfo property = type.GetProperty(name, ANY);
+            if (property != null)
+                return (T)property.GetValue(obj is Type ? null : obj);
+            }
+        throw new MissingMemberException(name);
+    }
+
+    public static void Set(object obj, string name, object value)
+    {
+        obj.GetType().GetField(name, ANY).SetValue(obj, value);
+    }
+
+    public static object Call(object obj, string name, params object[] args)
+    {
+        Type type = obj as Type ?? obj.GetType();
+        foreach (MethodInfo method in type.GetMethods(ANY))
+            if (method.Name == name && method.GetParameters().Length == args.Length) {
+                try { return method.Invoke(obj is Type ? null : obj, args); }
+                catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+                }
+        throw new MissingMethodException(name);
+    }
+
+    public static void Click(Form form, string button)
+    {
+        Get<Button>(form, button).PerformClick();
+        Application.DoEvents();
+    }
+
+    /// <summary>
+    /// Runs action and answers each modal window it opens, in turn, with the next answer: a
+    /// DialogResult closes a message box, a path is picked in a file or folder dialog (null
+    /// cancels it), and an Action&lt;Form&gt; is given any other form. Waits until every answer is
+    /// used, and returns the texts of the message boxes. A window beyond the answers is cancelled.
+    /// </summary>
+    public static List<string> Answer(Action action, params object[] answers)
+    {
+        List<string> texts = new List<string>();
+        HashSet<Form> seen = new HashSet<Form>();
+        foreach (Form form in Application.OpenForms)
+            seen.Add(form);
+        int next = 0;
+        System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+        timer.Interval = 50;
+        timer.Tick += (s, e) => {
+            foreach (Form form in new List<Form>(OpenForms())) {
+                if (seen.Contains(form) || !form.Visible)
+                    continue;
+                seen.Add(form);
+                object answer = next < answers.Length ? answers[next++] : null;
+                string kind = form.GetType().Name;
+                if (kind == "MessageBoxForm") {
+                    texts.Add(Get<string>(form, "msgbox_text"));
+                    form.BeginInvoke((Action)(() => form.DialogResult = answer is DialogResult ? (DialogResult)answer : DialogResult.Cancel));
+                    }
+                else if (kind == "DialogForm") {
+                    CommonDialog dialog = Get<CommonDialog>(form, "owner");
+                    if (answer is string && dialog is FileDialog)
+                        Set(dialog, "fileNames", new string[] { (string)answer });
+                    else if (answer is string)
+                        ((FolderBrowserDialog)dialog).SelectedPath = (string)answer;
+                    form.DialogResult = answer is string ? DialogResult.OK : DialogResult.Cancel;
+                    }
+                else if (answer is Action<Form>)
+                    ((Action<Form>)answer)(form);
+                else
+                    form.Close();
+                }
+            };
+        timer.Start();
+        try {
+            action();
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (next < answers.Length && DateTime.Now < end) {
+                Application.DoEvents();
+                Thread.Sleep(20);
+                }
+            Application.DoEvents();
+            }
+        finally {
+            timer.Stop();
+            timer.Dispose();
+            }
+        Assert.Equal(answers.Length, next);
+        return texts;
+    }
+
+    static List<Form> OpenForms()
+    {
+        List<Form> forms = new List<Form>();
+        lock (Application.OpenForms)
+            foreach (Form form in Application.OpenForms)
+                forms.Add(form);
+        return forms;
+    }
+
+    /// <summary>
+    /// A PCM WAV of the given length; fmtSize 18 adds the two-byte extension to the fmt chunk.
+    /// </summary>
+    public static string MakeWav(string path, int sampleRate = 8000, short channels = 1, short bits = 8,
+                                 double seconds = 0.2, int fmtSize = 16)
+    {
+        int blockAlign = channels * bits / 8;
+        int dataSize = (int)(sampleRate * seconds) * blockAlign;
+        using (BinaryWriter w = new BinaryWriter(File.Create(path))) {
+            w.Write("RIFF".ToCharArray());
+            w.Write(4 + 8 + fmtSize + 8 + dataSize);
+            w.Write("WAVEfmt ".ToCharArray());
+            w.Write(fmtSize);
+            w.Write((short)1);
+            w.Write(channels);
+            w.Write(sampleRate);
+            w.Write(sampleRate * blockAlign);
+            w.Write((short)blockAlign);
+            w.Write(bits);
+            if (fmtSize == 18)
+                w.Write((short)0);
+            w.Write("data".ToCharArray());
+            w.Write(dataSize);
+            for (int i = 0; i < dataSize; i++)
+                w.Write((byte)(i * 7));
+            }
+        return path;
+    }
+
+    public static string TempDir()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "rtl-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+}
