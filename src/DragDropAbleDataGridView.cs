@@ -205,7 +205,7 @@ public class DragDropAbleDataGridView:DataGridView
 		{
 			return;
 		}
-		if (dataGridBuffer.Count == 0)
+		if (dataGridRowBuffer.Count == 0)
 		{
 			return;
 		}
@@ -218,8 +218,13 @@ public class DragDropAbleDataGridView:DataGridView
 		if (this.copyWithRemoving)
 		{
 			this.copyWithRemoving = false;
-			foreach (DataGridViewRow dataGridViewRow in SelectedRows)
+			// The cut rows leave their places first; each one above the insert point moves it up.
+			foreach (DataGridViewRow dataGridViewRow in this.dataGridRowBuffer)
 			{
+				if (num > dataGridViewRow.Index)
+				{
+					num--;
+				}
 				Rows.Remove(dataGridViewRow);
 			}
 			foreach (DataGridViewRow row in this.dataGridRowBuffer)
@@ -230,10 +235,7 @@ public class DragDropAbleDataGridView:DataGridView
 		else {
 			foreach (DataGridViewRow dataGridViewRow2 in this.dataGridRowBuffer)
 			{
-				Rows.Insert(num, new object[]
-				{
-					dataGridViewRow2.Clone()
-				});
+				Rows.Insert(num, (DataGridViewRow)dataGridViewRow2.Clone());
 			}
 		}
 	}
@@ -388,6 +390,11 @@ public class DragDropAbleDataGridView:DataGridView
 				foreach (DataGridViewRow dataGridViewRow in SelectedRows)
 				{
 					DataGridViewRow dataGridViewRow2 = dataGridViewRow;
+					// As in the bound branch below, a removal above the target shifts it up.
+					if (num > dataGridViewRow.Index)
+					{
+						num--;
+					}
 					Rows.Remove(dataGridViewRow);
 					Rows.Insert(num, dataGridViewRow2);
 				}

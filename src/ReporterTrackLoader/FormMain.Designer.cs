@@ -509,6 +509,7 @@ namespace ReporterTrackLoader
             this.dataGridViewStops.EditingControlShowing += new System.Windows.Forms.DataGridViewEditingControlShowingEventHandler(this.dataGridViewStops_EditingControlShowing);
             this.dataGridViewStops.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.dataGridViewStops_DataError);
             this.dataGridViewStops.KeyDown += new System.Windows.Forms.KeyEventHandler(this.dataGridViewStops_KeyDown);
+            this.dataGridViewStops.DragDrop += new System.Windows.Forms.DragEventHandler(this.dataGridViewStops_DragDrop);
             // 
             // FormMain
             // 

@@ -278,6 +278,11 @@ namespace ReporterTrackLoader
             DataGridView dataGridView = (DataGridView)sender;
             StoreDataToDataGridViewRow (dataGridView.Rows[e.RowIndex]);
             }
+        private void dataGridViewStops_DragDrop(object sender, DragEventArgs e) {
+            // Mono raises no RowsAdded for the rows a drop moves inside the bound list.
+            foreach (DataGridViewRow row in dataGridViewStops.Rows)
+                StoreDataToDataGridViewRow (row);
+            }
         private void UpdateDataGridView() {
             Track track = ListBoxTracksGetSelectedTrack();
             if (track == null) {
@@ -447,15 +452,15 @@ namespace ReporterTrackLoader
         /// straight away.
         /// </summary>
         private void AddNewStopToDataGridView(int index) {
-            // This allows index == MAX_QUANT_STOPS, so a route can reach MAX_QUANT_STOPS + 1
-            // entries only if AddStop accepts it.
-            if (index > Track.MAX_QUANT_STOPS) {
+            Track track = ListBoxTracksGetSelectedTrack();
+            if (track.Stops.Count >= Track.MAX_QUANT_STOPS) {
                 MessageBox.Show("Превышено максимальное количество остановок для данного маршрута", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
                 }
             Stop stop = new Stop();
-            Track track = ListBoxTracksGetSelectedTrack();
             track.AddStop(stop, index);
+            // Mono raises no RowsAdded for rows that come from the bound list.
+            StoreDataToDataGridViewRow(dataGridViewStops.Rows[index]);
             ListBoxTracksShowSelectedTrackDescr();
             dataGridViewStops.CurrentCell = dataGridViewStops.Rows[index].Cells["name"];
             dataGridViewStops.BeginEdit(true);
@@ -525,6 +530,7 @@ namespace ReporterTrackLoader
                         firstInserted = copiedStop;
                     }
                 }
+            ReFillDataGridView();
             if (firstInserted != null) {
                 //DeselectAll
                 dataGridView.CurrentCell = dataGridView.Rows[destination.IndexOf(firstInserted)].Cells[0];
@@ -1603,7 +1609,13 @@ namespace ReporterTrackLoader
             else
                 status = Path.GetFileNameWithoutExtension(currProject.doorPreventFile);
             labelCurrDoorPreventFile.Text = status;
+            // Mono raises SelectedIndexChanged again on Refresh, which would call this again, and
+            // may drop the selection, which is put back.
+            int selectedIndex = listBoxTracks.SelectedIndex;
+            listBoxTracks.SelectedIndexChanged -= listBoxTracks_SelectedIndexChanged;
             ((CurrencyManager)BindingContext[listBoxTracks.DataSource]).Refresh();
+            listBoxTracks.SelectedIndex = selectedIndex;
+            listBoxTracks.SelectedIndexChanged += listBoxTracks_SelectedIndexChanged;
             Track selectedTrack = ListBoxTracksGetSelectedTrack();
             if (selectedTrack != null) {
                 int stopCount = 0;

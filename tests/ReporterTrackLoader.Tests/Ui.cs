@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
+using ReporterTrackLoader;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -21,8 +22,9 @@ static class Ui
     {
         Exception error = null;
         Thread thread = new Thread(() => {
+            Application.ThreadException += (s, e) => error = error ?? e.Exception;
             try { action(); }
-            catch (Exception e) { error = e; }
+            catch (Exception e) { error = error ?? e; }
             });
         thread.SetApartmentState(ApartmentState.STA);
         thread.Start();
@@ -59,6 +61,34 @@ static class Ui
                 catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
                 }
         throw new MissingMethodException(name);
+    }
+
+    public static FormMain OpenMain()
+    {
+        FormMain form = new FormMain();
+        form.Show();
+        Application.DoEvents();
+        return form;
+    }
+
+    public static void AddRoute(FormMain form, string name)
+    {
+        Answer(() => Click(form, "buttonAddTrack"), (Action<Form>)(dialog => {
+            Get<TextBox>(dialog, "textBoxTrackName").Text = name;
+            Get<Button>(dialog, "buttonCreate").PerformClick();
+            }));
+    }
+
+    /// <summary>
+    /// Adds a stop with the button and types its name into the cell the program opens for it.
+    /// </summary>
+    public static Stop AddStop(FormMain form, string name)
+    {
+        DataGridView grid = Get<DataGridView>(form, "dataGridViewStops");
+        Click(form, "buttonAddStop");
+        grid.EditingControl.Text = name;
+        grid.EndEdit();
+        return (Stop)grid.CurrentRow.DataBoundItem;
     }
 
     public static void Click(Form form, string button)
