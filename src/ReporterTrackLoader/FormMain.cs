@@ -459,8 +459,9 @@ namespace ReporterTrackLoader
                 }
             Stop stop = new Stop();
             track.AddStop(stop, index);
-            // Mono raises no RowsAdded for rows that come from the bound list.
-            StoreDataToDataGridViewRow(dataGridViewStops.Rows[index]);
+            // Mono raises no RowsAdded for rows that come from the bound list, and adds them at
+            // the end, so every row is filled again.
+            ReFillDataGridView();
             ListBoxTracksShowSelectedTrackDescr();
             dataGridViewStops.CurrentCell = dataGridViewStops.Rows[index].Cells["name"];
             dataGridViewStops.BeginEdit(true);

@@ -87,15 +87,6 @@ namespace ReporterTrackLoader
         {
             UInt32 chunkSize = GetChunkSize(filePath);
 
-            switch (chunkSize)
-            {
-                case 16:
-                case 18:
-                    break;
-                default:
-                    throw new Exception("Неверный формат wav файла (chunkSize = " + chunkSize.ToString() + ")");
-            }
-
             using (FileStream fsw = File.Open(filePath, FileMode.Open, FileAccess.Read))
             {
                 BinaryReader br = new BinaryReader(fsw);
@@ -103,6 +94,15 @@ namespace ReporterTrackLoader
 
                 try
                 {
+                    switch (chunkSize)
+                    {
+                        case 16:
+                        case 18:
+                            break;
+                        default:
+                            throw new Exception("Неверный формат wav файла (chunkSize = " + chunkSize.ToString() + ")");
+                    }
+
                     //Проверяем формат файла
                     //1) RIFF chunk ID "RIFF"
                     byte[] bytes = new byte[5];

@@ -49,7 +49,10 @@ static class Ui
 
     public static void Set(object obj, string name, object value)
     {
-        obj.GetType().GetField(name, ANY).SetValue(obj, value);
+        Type type = obj.GetType();
+        while (type.GetField(name, ANY) == null)
+            type = type.BaseType;
+        type.GetField(name, ANY).SetValue(obj, value);
     }
 
     public static object Call(object obj, string name, params object[] args)
@@ -125,11 +128,16 @@ static class Ui
                     }
                 else if (kind == "DialogForm") {
                     CommonDialog dialog = Get<CommonDialog>(form, "owner");
-                    if (answer is string && dialog is FileDialog)
-                        Set(dialog, "fileNames", new string[] { (string)answer });
-                    else if (answer is string)
+                    if (answer is string && dialog is FileDialog) {
+                        Get<ComboBox>(dialog, "fileNameComboBox").Text = (string)answer;
+                        Get<Button>(dialog, "openSaveButton").PerformClick();
+                        }
+                    else if (answer is string) {
                         ((FolderBrowserDialog)dialog).SelectedPath = (string)answer;
-                    form.DialogResult = answer is string ? DialogResult.OK : DialogResult.Cancel;
+                        form.DialogResult = DialogResult.OK;
+                        }
+                    else
+                        form.DialogResult = DialogResult.Cancel;
                     }
                 else if (answer is Action<Form>)
                     ((Action<Form>)answer)(form);
