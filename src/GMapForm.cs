@@ -54,6 +54,10 @@ public partial class GMapForm : Form
             if (this.trackBarZoom.DataBindings.Count > 0) {
                 this.trackBarZoom.DataBindings["Value"].ReadValue();
             }
+            // Mono does not pass a value the track bar writes on to the map's binding.
+            if (this.gmap.DataBindings.Count > 0) {
+                this.gmap.DataBindings["Zoom"].ReadValue();
+            }
         }
     }
     public double[] retPoint = new double[2];
@@ -173,7 +177,9 @@ public partial class GMapForm : Form
             // The overlays must be on the map before ZoomAndCenterMarkers, because it looks the
             // overlay up by its Id.
             gmap.Overlays.Add(markersOverlay);
-            gmap.Overlays.Add(routesOverlay);
+            // A route none of whose stops has a position has no line to show.
+            if (routesOverlay != null)
+                gmap.Overlays.Add(routesOverlay);
 
             // Each stop adds both a pin and a circle, so a single stop already gives a count of 2.
             if (markersOverlay.Markers.Count > 1) {
