@@ -31,6 +31,7 @@ partial class FormSelectDsk
             this.buttonCancel = new System.Windows.Forms.Button();
             this.textBoxPrevent = new System.Windows.Forms.TextBox();
             this.dataGridViewDskDrives = new DragDropAbleDataGridView();
+            this.checkBoxShowOnlyRemovableDrives = new System.Windows.Forms.CheckBox();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewDskDrives)).BeginInit();
             this.SuspendLayout();
             // 
@@ -87,7 +88,7 @@ partial class FormSelectDsk
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.dataGridViewDskDrives.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dataGridViewDskDrives.Location = new System.Drawing.Point(12, 76);
+            this.dataGridViewDskDrives.Location = new System.Drawing.Point(12, 99);
             this.dataGridViewDskDrives.MultiSelect = false;
             this.dataGridViewDskDrives.Name = "dataGridViewDskDrives";
             this.dataGridViewDskDrives.ReadOnly = true;
@@ -95,10 +96,23 @@ partial class FormSelectDsk
             this.dataGridViewDskDrives.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.DisableResizing;
             this.dataGridViewDskDrives.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.dataGridViewDskDrives.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
-            this.dataGridViewDskDrives.Size = new System.Drawing.Size(284, 116);
+            this.dataGridViewDskDrives.Size = new System.Drawing.Size(284, 93);
             this.dataGridViewDskDrives.TabIndex = 2;
             this.dataGridViewDskDrives.CellMouseDoubleClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridViewDskDrives_CellMouseDoubleClick);
             this.dataGridViewDskDrives.KeyDown += new System.Windows.Forms.KeyEventHandler(this.dataGridViewDskDrives_KeyDown);
+            // 
+            // checkBoxShowOnlyRemovableDrives
+            // 
+            this.checkBoxShowOnlyRemovableDrives.AutoSize = true;
+            this.checkBoxShowOnlyRemovableDrives.Checked = true;
+            this.checkBoxShowOnlyRemovableDrives.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.checkBoxShowOnlyRemovableDrives.Location = new System.Drawing.Point(13, 76);
+            this.checkBoxShowOnlyRemovableDrives.Name = "checkBoxShowOnlyRemovableDrives";
+            this.checkBoxShowOnlyRemovableDrives.Size = new System.Drawing.Size(208, 17);
+            this.checkBoxShowOnlyRemovableDrives.TabIndex = 1;
+            this.checkBoxShowOnlyRemovableDrives.Text = "Показывать только съемные носители";
+            this.checkBoxShowOnlyRemovableDrives.UseVisualStyleBackColor = true;
+            this.checkBoxShowOnlyRemovableDrives.CheckedChanged += new System.EventHandler(this.checkBoxShowOnlyRemovableDrives_CheckedChanged);
             // 
             // FormSelectDsk
             // 
@@ -108,6 +122,7 @@ partial class FormSelectDsk
             this.CancelButton = this.buttonCancel;
             this.ClientSize = new System.Drawing.Size(307, 233);
             this.Controls.Add(this.textBoxPrevent);
+            this.Controls.Add(this.checkBoxShowOnlyRemovableDrives);
             this.Controls.Add(this.buttonCancel);
             this.Controls.Add(this.buttonSelect);
             this.Controls.Add(this.dataGridViewDskDrives);
@@ -130,4 +145,5 @@ partial class FormSelectDsk
     private System.Windows.Forms.Button buttonCancel;
     private System.Windows.Forms.TextBox textBoxPrevent;
     private DragDropAbleDataGridView dataGridViewDskDrives;
+    private System.Windows.Forms.CheckBox checkBoxShowOnlyRemovableDrives;
 }

@@ -951,23 +951,23 @@ namespace ReporterTrackLoader
                 String fileName = dialog.FileName;
                 if (fileName == null)
                     return;
-                // projectFilePath is set before deserializing, so the relative sound paths resolve
-                // against the new file. If reading fails, the exception is swallowed and the old
-                // project object stays, with its route list already cleared.
+                // The project, its path and its save point change only when the file reads as a
+                // project. Otherwise the error is reported and the current project stays as it was.
                 using (FileStream fileStream = File.Open(fileName, FileMode.Open, FileAccess.Read)) {
-                    projectFilePath = fileName;
-                    currProject.GetTracks().Clear();
                     try {
                         XmlSerializer xmlSerializer = new XmlSerializer(typeof(Project));
                         currProject = (Project)xmlSerializer.Deserialize(fileStream);
+                        projectFilePath = fileName;
                         // RegenReportsFiles runs right after loading, before the save point is
                         // taken, so the rebuilt state counts as unchanged.
                         currProject.RegenReportsFiles();
                         firstLaunch = false;
                         ShowPrjNameOnCaption();
+                        CreateSavePoint();
                         }
-                    catch {}
-                    CreateSavePoint();
+                    catch (Exception e) {
+                        ShowExeption(e);
+                        }
                     }
                 InitListBoxTracks();
                 ListBoxTracksShowSelectedTrackDescr();
@@ -1637,17 +1637,17 @@ namespace ReporterTrackLoader
         #endregion Работа с маршрутами
 
         /// <summary>
-        /// Marks the project as new even when the user then declines. With currProject null, as on
-        /// the first load, no prompt is shown.
+        /// Marks the project as new only when the user agrees to drop the current one. With
+        /// currProject null, as on the first load, no prompt is shown.
         /// </summary>
         private bool CreateNewProject() {
-            firstLaunch = true;
             bool exec = false;
             if (currProject == null)
                 exec = true;
             else
                 exec = PreventForCreationNewProject();
             if (exec) {
+                firstLaunch = true;
                 currProject = new Project();
                 projectFilePath = "";
                 selectedDir = "";
