@@ -57,4 +57,88 @@ public class RulesTests
         Assert.Equal(new[] { message }, Ui.Answer(() => result = Ui.Call(Wave, "CheckWavFileHeader", file), DialogResult.OK));
         Assert.False((bool)result);
     }
+
+    static Project Sample()
+    {
+        Project project = new Project();
+        Track track = new Track("Маршрут");
+        Stop first = new Stop();
+        first.Name = "Вокзал";
+        first.currStopTrack = "a.wav";
+        first.nxtStopTrack = "b.wav";
+        Stop second = new Stop();
+        second.currStopTrack = "b.wav";
+        track.AddStop(first);
+        track.AddStop(second);
+        project.AddTrack(track);
+        project.sndTrkFiles.AddRange(new[] { "a.wav", "b.wav" });
+        return project;
+    }
+
+    [Fact]
+    public void ProjectEqualityAndSavePoint()
+    {
+        Assert.True(new Project().Equals(new Project { sndTrkFiles = { "x.wav" } }));
+        Project project = Sample();
+        Project copy = (Project)project.Clone();
+        Assert.True(project.Equals(copy));
+        copy.GetTracks()[0].Stops[1].Name = "Рынок";
+        Assert.Equal("", project.GetTracks()[0].Stops[1].Name);
+        Assert.False(project.Equals(copy));
+        copy = (Project)project.Clone();
+        copy.doorPreventFile = "door.wav";
+        Assert.False(project.Equals(copy));
+        Project reordered = Sample();
+        reordered.sndTrkFiles.Reverse();
+        Assert.False(project.Equals(reordered));
+
+        Ui.Run(() => {
+            FormMain form = Ui.OpenMain();
+            Ui.AddRoute(form, "Маршрут");
+            Assert.True((bool)Ui.Call(form, "HasBeenChanges"));
+            Ui.Call(form, "CreateSavePoint");
+            Assert.False((bool)Ui.Call(form, "HasBeenChanges"));
+            Ui.AddStop(form, "Вокзал");
+            Assert.True((bool)Ui.Call(form, "HasBeenChanges"));
+            form.Dispose();
+            });
+    }
+
+    [Fact]
+    public void SoundIndexesAndUnusedFiles()
+    {
+        Project project = Sample();
+        project.sndTrkFiles.Add("unused.wav");
+        project.GenReportsIndexes();
+        Stop first = project.GetTracks()[0].Stops[0];
+        Stop second = project.GetTracks()[0].Stops[1];
+        Assert.Equal(new[] { 0, 1, 1, -1 }, new[] { first.currStopIndex, first.nxtStopIndex, second.currStopIndex, second.nxtStopIndex });
+        first.currStopTrack = first.nxtStopTrack = second.currStopTrack = null;
+        second.nxtStopIndex = 3;
+        project.RegenReportsFiles();
+        Assert.Equal(new[] { "a.wav", "b.wav", "b.wav", null }, new[] { first.currStopTrack, first.nxtStopTrack, second.currStopTrack, second.nxtStopTrack });
+
+        Ui.Run(() => {
+            FormMain form = Ui.OpenMain();
+            Ui.Set(form, "currProject", project);
+            Ui.Call(form, "RemoveUnusedSoundTracks");
+            Assert.Equal(new[] { "a.wav", "b.wav" }, project.sndTrkFiles);
+            form.Dispose();
+            });
+    }
+
+    [Fact]
+    public void FilesAreComparedByContent()
+    {
+        string dir = Ui.TempDir();
+        string a = Path.Combine(dir, "a"), b = Path.Combine(dir, "b"), c = Path.Combine(dir, "c"), d = Path.Combine(dir, "d");
+        File.WriteAllText(a, "01234567890123456789");
+        File.WriteAllText(b, "01234567890123456789");
+        File.WriteAllText(c, "0123456789012345678X");
+        File.WriteAllText(d, "0123456789012345678");
+        Func<string, string, bool> equal = (x, y) => (bool)Ui.Call(typeof(FormMain), "FilesAreEqual", new FileInfo(x), new FileInfo(y));
+        Assert.True(equal(a, b));
+        Assert.False(equal(a, c));
+        Assert.False(equal(a, d));
+    }
 }

@@ -117,7 +117,7 @@ static class Ui
         timer.Interval = 50;
         timer.Tick += (s, e) => {
             foreach (Form form in new List<Form>(OpenForms())) {
-                if (seen.Contains(form) || !form.Visible)
+                if (seen.Contains(form) || !form.Visible || !form.Modal)
                     continue;
                 seen.Add(form);
                 object answer = next < answers.Length ? answers[next++] : null;
