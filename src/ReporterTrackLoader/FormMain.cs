@@ -531,6 +531,7 @@ namespace ReporterTrackLoader
                         firstInserted = copiedStop;
                     }
                 }
+            // As after adding a stop, Mono leaves the pasted rows unfilled.
             ReFillDataGridView();
             if (firstInserted != null) {
                 //DeselectAll

@@ -25,11 +25,25 @@ public class MapTests
                 expected = new PointLatLng(Math.Round(point.Lat, 5), Math.Round(point.Lng, 5));
                 Ui.Call(gmap, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 100, 80, 0));
                 Assert.Equal(expected.Lat.ToString(), Ui.Get<TextBox>(dialog, "textBoxLat").Text);
+                Ui.Get<TrackBar>(dialog, "trackBarZoom").Value = 10;
+                Ui.Get<ComboBox>(dialog, "comboBoxProviderSelect").SelectedIndex = 1;
                 Ui.Get<Button>(dialog, "buttonAcceptCoordinate").PerformClick();
                 }));
             Assert.Equal(expected.Lat, stop.GPS_PointLat);
             Assert.Equal(expected.Lng, stop.GPS_PointLong);
             Assert.Equal(new[] { expected.Lat, expected.Lng }, Ui.Get<double[]>(form, "lastPoint"));
+
+            Stop unset = Ui.AddStop(form, "Рынок");
+            Ui.Answer(() => Ui.Click(form, "buttonSetCoordinate"), (Action<Form>)(dialog => {
+                GMapControl gmap = Ui.Get<GMapControl>(dialog, "gmap");
+                Assert.Equal(expected, gmap.Position);
+                Assert.Equal(10, gmap.Zoom);
+                Assert.Same(GoogleMapProvider.Instance, gmap.MapProvider);
+                Ui.Call(gmap, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+                Ui.Get<Button>(dialog, "buttonCancel").PerformClick();
+                }));
+            Assert.Equal(0.0, unset.GPS_PointLat);
+            Assert.Equal(0.0, unset.GPS_PointLong);
             form.Dispose();
             });
     }

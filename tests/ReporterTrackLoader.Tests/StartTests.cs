@@ -12,7 +12,7 @@ public class StartTests
             form.Show();
             Application.DoEvents();
             Assert.Equal("Редактор маршрутов 1.0 - (Новый проект)", form.Text);
-            Assert.Equal(0, Ui.Get<ListBox>(form, "listBoxTracks").Items.Count);
+            Assert.Empty(Ui.Get<ListBox>(form, "listBoxTracks").Items);
             Assert.Equal(0, Ui.Get<DataGridView>(form, "dataGridViewStops").Rows.Count);
             form.Dispose();
             });
