@@ -23,16 +23,16 @@ public class EditingTests
                 Ui.Get<Button>(dialog, "buttonCreate").PerformClick();
                 }));
             Ui.Click(form, "buttonMoveTackUp");
-            BindingListNames(list, "Третий", "Первый");
+            AssertRouteNames(list, "Третий", "Первый");
             Assert.Equal(0, list.SelectedIndex);
             List<string> texts = Ui.Answer(() => Ui.Click(form, "buttonRemoveTrack"), DialogResult.OK);
             Assert.Equal("Удалить выбранный маршрут?", texts[0]);
-            BindingListNames(list, "Первый");
+            AssertRouteNames(list, "Первый");
             form.Dispose();
             });
     }
 
-    static void BindingListNames(ListBox list, params string[] names)
+    static void AssertRouteNames(ListBox list, params string[] names)
     {
         Assert.Equal(names.Length, list.Items.Count);
         for (int i = 0; i < names.Length; i++)

@@ -29,7 +29,7 @@ public class ProjectTests
     }
 
     [Fact]
-    public void SavingAskesAboutErrorsAndKeepsTheSavePoint()
+    public void SavingAsksAboutErrorsAndKeepsTheSavePoint()
     {
         string dir = Ui.TempDir();
         string file = Path.Combine(dir, "проект.rtl");
