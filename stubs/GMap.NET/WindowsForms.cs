@@ -185,29 +185,29 @@ namespace GMap.NET.WindowsForms
             if (overlay == null || overlay.Markers.Count == 0)
                 return false;
             double minX = double.MaxValue, minY = double.MaxValue, maxX = double.MinValue, maxY = double.MinValue;
-            double oldZoom = zoom;
-            int fitZoom = MinZoom;
-            for (int z = MaxZoom; z >= MinZoom; z--)
+            foreach (GMapMarker marker in overlay.Markers)
             {
-                zoom = z;
-                minX = minY = double.MaxValue;
-                maxX = maxY = double.MinValue;
-                foreach (GMapMarker marker in overlay.Markers)
-                {
-                    double x, y;
-                    ToWorld(marker.Position, out x, out y);
-                    minX = Math.Min(minX, x);
-                    minY = Math.Min(minY, y);
-                    maxX = Math.Max(maxX, x);
-                    maxY = Math.Max(maxY, y);
-                }
-                fitZoom = z;
-                if (maxX - minX <= Width - 80 && maxY - minY <= Height - 80)
-                    break;
+                double x, y;
+                ToWorld(marker.Position, out x, out y);
+                minX = Math.Min(minX, x);
+                minY = Math.Min(minY, y);
+                maxX = Math.Max(maxX, x);
+                maxY = Math.Max(maxY, y);
             }
-            zoom = oldZoom;
+            // Each zoom step doubles the pixel distances measured at the current zoom.
+            int fitZoom = MinZoom;
+            for (int z = MaxZoom; z > MinZoom; z--)
+            {
+                double scale = Math.Pow(2, z - zoom);
+                if ((maxX - minX) * scale <= Width - 80 && (maxY - minY) * scale <= Height - 80)
+                {
+                    fitZoom = z;
+                    break;
+                }
+            }
+            double toFit = Math.Pow(2, fitZoom - zoom);
             Zoom = fitZoom;
-            Position = FromWorld((minX + maxX) / 2, (minY + maxY) / 2);
+            Position = FromWorld((minX + maxX) / 2 * toFit, (minY + maxY) / 2 * toFit);
             return true;
         }
 
