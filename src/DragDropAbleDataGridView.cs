@@ -32,6 +32,8 @@ public class DragDropAbleDataGridView:DataGridView
 	private int dragDropCurrentIndex = -1;
 	private int dragDropSourceIndex;
 	private DataGridViewRow currentRow;
+	private bool controlKeyPressed;
+	private DataGridViewRow[] rowsToSelect;
 
 	public DragDropAbleDataGridView()
 	{
@@ -87,6 +89,31 @@ public class DragDropAbleDataGridView:DataGridView
 	}
 
 	/// <summary>
+	/// A Ctrl chord does not start an edit, so that KeyDown handlers get it with no cell open.
+	/// Mono asks KeyEntersEditMode of a text cell without regard to Ctrl and begins the edit here,
+	/// before KeyDown is raised; BeginEdit below refuses it.
+	/// </summary>
+	protected override bool ProcessKeyEventArgs(ref Message m)
+	{
+		this.controlKeyPressed = (Control.ModifierKeys & Keys.Control) == Keys.Control;
+		try {
+			return base.ProcessKeyEventArgs(ref m);
+		}
+		finally {
+			this.controlKeyPressed = false;
+		}
+	}
+
+	public override bool BeginEdit(bool selectAll)
+	{
+		if (this.controlKeyPressed)
+		{
+			return false;
+		}
+		return base.BeginEdit(selectAll);
+	}
+
+	/// <summary>
 	/// A plain left press on an already selected row is held back, so a multi-row selection
 	/// survives long enough to start a drag. OnCellMouseUp replays it if no drag happened.
 	/// </summary>
@@ -127,6 +154,13 @@ public class DragDropAbleDataGridView:DataGridView
 		{
 			ClearSelection();
 			Rows[e.RowIndex].Selected = true;
+		}
+		// Mono selects the pressed cell alone after this, for any button; OnMouseDown selects
+		// these rows again.
+		if (e.Button == MouseButtons.Right && e.RowIndex != -1)
+		{
+			this.rowsToSelect = new DataGridViewRow[SelectedRows.Count];
+			SelectedRows.CopyTo(this.rowsToSelect, 0);
 		}
 		base.OnCellMouseDown(e);
 	}
@@ -285,6 +319,24 @@ public class DragDropAbleDataGridView:DataGridView
 			this.DragDropRectangle = Rectangle.Empty;
 		}
 		base.OnMouseDown(e);
+		// Mono moves the current cell only on a press on a cell, so a press on a row header makes
+		// its row current here, keeping the selection.
+		DataGridView.HitTestInfo hitTestInfo = HitTest(e.X, e.Y);
+		if (e.Button == MouseButtons.Left && hitTestInfo.Type == DataGridViewHitTestType.RowHeader && CurrentCell != null && CurrentCell.RowIndex != hitTestInfo.RowIndex)
+		{
+			this.rowsToSelect = new DataGridViewRow[SelectedRows.Count];
+			SelectedRows.CopyTo(this.rowsToSelect, 0);
+			CurrentCell = Rows[hitTestInfo.RowIndex].Cells[CurrentCell.ColumnIndex];
+		}
+		if (this.rowsToSelect != null)
+		{
+			ClearSelection();
+			foreach (DataGridViewRow dataGridViewRow in this.rowsToSelect)
+			{
+				dataGridViewRow.Selected = true;
+			}
+			this.rowsToSelect = null;
+		}
 	}
 
 	protected override void OnMouseMove(MouseEventArgs e)

@@ -480,6 +480,7 @@ namespace ReporterTrackLoader
                 track.Stops.RemoveAt(ind);
                 }
             RemoveUnusedSoundTracks();
+            ListBoxTracksShowSelectedTrackDescr();
             }
         /// <summary>
         /// The buffer holds references to the Stop objects, not copies. For a cut, the source list

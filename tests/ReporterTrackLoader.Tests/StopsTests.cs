@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using ReporterTrackLoader;
@@ -88,6 +89,61 @@ public class StopsTests
         foreach (DataGridViewRow row in grid.Rows)
             names.Add((string)row.Cells["name"].Value);
         return names.ToArray();
+    }
+
+    /// <summary>
+    /// A press and release of a mouse button on a cell, or on the row header with column -1.
+    /// </summary>
+    static void Press(DataGridView grid, MouseButtons button, int row, int column)
+    {
+        Rectangle bounds = column == -1 ? grid.GetRowDisplayRectangle(row, false) : grid.GetCellDisplayRectangle(column, row, false);
+        MouseEventArgs e = new MouseEventArgs(button, 1, bounds.Left + 5, bounds.Top + 5, 0);
+        Ui.Call(grid, "OnMouseDown", e);
+        Ui.Call(grid, "OnMouseUp", e);
+    }
+
+    [Fact]
+    public void RowsChosenByMouseAndCtrlChordsAreCopiedMovedAndDeleted()
+    {
+        Ui.Run(() => {
+            FormMain form = Ui.OpenMain();
+            DataGridView grid = Ui.Get<DataGridView>(form, "dataGridViewStops");
+            ContextMenuStrip menu = Ui.Get<ContextMenuStrip>(form, "contextMenuStripDataGridViewStops");
+            Ui.AddRoute(form, "Первый");
+            Track first = (Track)Ui.Get<ListBox>(form, "listBoxTracks").SelectedItem;
+            Ui.AddStop(form, "S1");
+            Press(grid, MouseButtons.Left, 0, -1);
+            Ui.CtrlChord(grid, Keys.C);
+            Press(grid, MouseButtons.Left, 0, -1);
+            Ui.CtrlChord(grid, Keys.V);
+            Assert.False(grid.IsCurrentCellInEditMode);
+            Assert.Equal(new[] { "S1", "S1" }, Names(grid));
+
+            Press(grid, MouseButtons.Left, 0, -1);
+            Press(grid, MouseButtons.Right, 0, grid.Columns["name"].Index);
+            Assert.Same(grid.Rows[0], Assert.Single(grid.SelectedRows));
+            Ui.Call(menu, "OnItemClicked", new ToolStripItemClickedEventArgs(menu.Items["toolStripMenuStopCopy"]));
+            Press(grid, MouseButtons.Right, 1, -1);
+            Assert.Same(grid.Rows[1], Assert.Single(grid.SelectedRows));
+            Ui.Call(menu, "OnItemClicked", new ToolStripItemClickedEventArgs(menu.Items["toolStripMenuStopPaste"]));
+            Assert.Equal(new[] { "S1", "S1", "S1" }, Names(grid));
+
+            Ui.CtrlChord(grid, Keys.A);
+            Assert.Equal(3, grid.SelectedRows.Count);
+            Ui.CtrlChord(grid, Keys.X);
+            Ui.AddRoute(form, "Второй");
+            Ui.CtrlChord(grid, Keys.V);
+            Assert.Equal(3, grid.Rows.Count);
+            Assert.Empty(first.Stops);
+
+            grid.CurrentCell = grid.Rows[0].Cells["name"];
+            Press(grid, MouseButtons.Left, 2, -1);
+            Assert.Equal(new[] { "Действительно удалить выбранные объекты?" },
+                Ui.Answer(() => Key(form, Keys.Delete), DialogResult.OK));
+            Assert.Equal(new[] { "S1", "S1" }, Names(grid));
+            Assert.Contains("Количество остановок: 2", Ui.Get<TextBox>(form, "textBoxTrackDescription").Text);
+            form.Dispose();
+            });
     }
 
     [Fact]
@@ -189,20 +245,26 @@ public class StopsTests
 
             stop.currStopTrack = Ui.MakeWav(Path.Combine(dir, "current.wav"));
             stop.nxtStopTrack = Ui.MakeWav(Path.Combine(dir, "next.wav"));
-            Ui.Get<Project>(form, "currProject").doorPreventFile = Ui.MakeWav(Path.Combine(dir, "door.wav"));
+            Ui.Get<Project>(form, "currProject").doorPreventFile = Ui.MakeWav(Path.Combine(dir, "door.wav"), seconds: 0.6, fmtSize: 18);
             Ui.Click(form, "buttonPlayStop");
             object player = Ui.Get<object>(form, "player");
             List<string> played = new List<string>();
+            List<DateTime> started = new List<DateTime>();
             DateTime end = DateTime.Now.AddSeconds(10);
             while (Ui.Get<Timer>(form, "playerTimer").Enabled && DateTime.Now < end) {
                 System.Media.SoundPlayer sound = Ui.Get<System.Media.SoundPlayer>(player, "soundPlayer");
                 string file = sound == null ? null : Path.GetFileName(sound.SoundLocation);
-                if (file != null && (played.Count == 0 || played[played.Count - 1] != file))
+                if (file != null && (played.Count == 0 || played[played.Count - 1] != file)) {
                     played.Add(file);
+                    started.Add(DateTime.Now);
+                    if (file == "door.wav")
+                        Assert.Equal(0.6, Ui.Get<double>(player, "AudioLength"), 6);
+                    }
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
                 }
             Assert.Equal(new[] { "current.wav", "door.wav", "next.wav" }, played);
+            Assert.True(started[2] - started[1] >= TimeSpan.FromSeconds(0.6));
 
             Ui.Click(form, "buttonPlayStop");
             Ui.Click(form, "buttonStop");

@@ -94,6 +94,25 @@ static class Ui
         return (Stop)grid.CurrentRow.DataBoundItem;
     }
 
+    /// <summary>
+    /// Ctrl+key as Mono's X11 driver delivers it to a control: Ctrl down in the driver's key state
+    /// while the key's WM_KEYDOWN and WM_KEYUP go through the control's WndProc.
+    /// </summary>
+    public static void CtrlChord(Control control, Keys key)
+    {
+        object keyboard = Get<object>(typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11"), "Keyboard");
+        byte[] keyState = Get<byte[]>(keyboard, "key_state_table");
+        keyState[(int)Keys.ControlKey] = 0x80;
+        try {
+            foreach (int msg in new[] { 0x100, 0x101 })
+                Call(control, "WndProc", Message.Create(control.Handle, msg, (IntPtr)(int)key, IntPtr.Zero));
+            }
+        finally {
+            keyState[(int)Keys.ControlKey] = 0;
+            }
+        Application.DoEvents();
+    }
+
     public static void Click(Form form, string button)
     {
         Get<Button>(form, button).PerformClick();
