@@ -169,6 +169,7 @@ public class DragDropAbleDataGridView:DataGridView
 	{
 		if (e.Button != MouseButtons.Left)
 		{
+			base.OnCellMouseUp(e);
 			return;
 		}
 		// The press withheld in OnCellMouseDown is applied only now, so a click without a drag
@@ -206,11 +207,14 @@ public class DragDropAbleDataGridView:DataGridView
 
 	/// <summary>
 	/// Briefly blacks the grid lines and hides the border as feedback. The timer is created once
-	/// and reused.
+	/// and reused; while it runs the grid colour is already black, and the saved one is kept.
 	/// </summary>
 	public void ShopCopyEffect()
 	{
-		this.dataGridViewColor = GridColor;
+		if (this.dataGridViewEffectDelay == null || !this.dataGridViewEffectDelay.Enabled)
+		{
+			this.dataGridViewColor = GridColor;
+		}
 		GridColor = Color.Black;
 		BorderStyle = BorderStyle.None;
 		if (this.dataGridViewEffectDelay == null)
@@ -411,13 +415,17 @@ public class DragDropAbleDataGridView:DataGridView
 		{
 			if (e.RowIndex == this.dragDropCurrentIndex && this.dragDropCurrentIndex < RowCount)
 			{
-				Pen pen = new Pen(Color.Red, 3f);
-				e.Graphics.DrawLine(pen, e.CellBounds.Left, e.CellBounds.Top - 1, e.CellBounds.Right, e.CellBounds.Top - 1);
+				using (Pen pen = new Pen(Color.Red, 3f))
+				{
+					e.Graphics.DrawLine(pen, e.CellBounds.Left, e.CellBounds.Top - 1, e.CellBounds.Right, e.CellBounds.Top - 1);
+				}
 			}
 			else if (this.dragDropCurrentIndex >= RowCount)
 			{
-				Pen pen2 = new Pen(Color.Red, 3f);
-				e.Graphics.DrawLine(pen2, e.CellBounds.Left, e.CellBounds.Bottom - 1, e.CellBounds.Right, e.CellBounds.Bottom - 1);
+				using (Pen pen2 = new Pen(Color.Red, 3f))
+				{
+					e.Graphics.DrawLine(pen2, e.CellBounds.Left, e.CellBounds.Bottom - 1, e.CellBounds.Right, e.CellBounds.Bottom - 1);
+				}
 			}
 		}
 		base.OnCellPainting(e);

@@ -220,7 +220,12 @@ public partial class GMapForm : Form
         markersOverlay.Markers.Add(marker);
 
         //добавление слоев на карту
-        gmap.Overlays.Add(markersOverlay);
+        // In the fit mode above they are already on the map.
+        if (!zoomToFitAllMarkers) {
+            gmap.Overlays.Add(markersOverlay);
+            if (routesOverlay != null)
+                gmap.Overlays.Add(routesOverlay);
+        }
         //determine local position of markers
         foreach (GMapMarker m in markersOverlay.Markers)
         {
@@ -335,6 +340,7 @@ public partial class GMapForm : Form
         // On success the map is already centered on the found place, so the pin is moved to that
         // center.
         this.marker.Position = new PointLatLng(this.gmap.Position.Lat, this.gmap.Position.Lng);//разместить точку на новых координатах
+        UpdateCoordinateInfoText();
     }
 
     //выбирается провайдер карт по текущему индексу

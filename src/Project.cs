@@ -59,7 +59,8 @@ public class Project : IEquatable<Project>
 
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        // Equal projects hold as many routes; two empty ones hold none.
+        return this.tracks.Count;
     }
 
     //comparison with any object
@@ -68,8 +69,8 @@ public class Project : IEquatable<Project>
         if (obj == null) return false;
         if (Object.ReferenceEquals(this, obj)) return true;
 
+        if (this.GetType() != obj.GetType()) return false;
         Project proj = (Project)obj;
-        if (this.GetType() != proj.GetType()) return false;
 
         return Equals(proj);
     }

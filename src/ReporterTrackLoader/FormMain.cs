@@ -226,7 +226,7 @@ namespace ReporterTrackLoader
                     }
                 else
                     if (e.ColumnIndex == dataGridView.Columns["preventOfClsDoor"].Index) {
-                        // stopTypeSelectedIndex holds the last index picked in any combo editor.
+                        // stopTypeSelectedIndex holds the index in the combo editor that was open.
                         // It is read here as the door-warning choice.
                         switch (stopTypeSelectedIndex) {
                             case (int)TYPE_OF_PREVENTION.ALWAYS_PREVENT:
@@ -261,6 +261,10 @@ namespace ReporterTrackLoader
                 if(cmb != null) {
                     cmb.SelectedIndexChanged -= new EventHandler(StopTypeComboBox_SelectedIndexChanged);
                     cmb.SelectedIndexChanged += new EventHandler(StopTypeComboBox_SelectedIndexChanged);
+                    // The index starts at the cell's own item, so a combo left unchanged keeps the
+                    // stop's type. Mono opens the combo at its first item, so the item is chosen here.
+                    cmb.SelectedItem = dataGridView.CurrentCell.Value;
+                    stopTypeSelectedIndex = cmb.SelectedIndex;
                     }
                 }
             }
@@ -516,10 +520,19 @@ namespace ReporterTrackLoader
             if (copyWithRemoving) {
                 copyWithRemoving = false;
                 foreach (Stop stop in dataGridBuffer) {
+                    // The stop leaves its own place first, found by reference, since an equal stop
+                    // may stand before it; in the same route a place above the target moves it up.
+                    int srcIndex = src.Count - 1;
+                    while (srcIndex >= 0 && !Object.ReferenceEquals(src[srcIndex], stop))
+                        srcIndex--;
+                    if (srcIndex >= 0) {
+                        src.RemoveAt(srcIndex);
+                        if (src == destination && srcIndex < rowCnt)
+                            rowCnt--;
+                        }
                     destination.Insert(rowCnt, stop);
                     if (firstInserted == null)
                         firstInserted = stop;
-                    src.Remove(stop);
                     }
                 }
             else {
@@ -878,7 +891,7 @@ namespace ReporterTrackLoader
                         lastPoint[i]          = reader.ReadDouble();
                     lastZoom                  = reader.ReadDouble();
                     // Must match the type StoreSettings writes for lastMapProviderIndex.
-                    lastMapProviderIndex      = reader.ReadUInt16();
+                    lastMapProviderIndex      = reader.ReadUInt32();
                     }
                 catch { }
                 }
@@ -1004,6 +1017,7 @@ namespace ReporterTrackLoader
                     String fileName = dialog.FileName;
                     if (fileName != null) {
                         exists = true;
+                        RetAbsolutePaths();
                         projectFilePath = fileName;
                         }
                     }
@@ -1041,6 +1055,7 @@ namespace ReporterTrackLoader
                 String fileName = dialog.FileName;
                 if (fileName != null) {
                     exists = true;
+                    RetAbsolutePaths();
                     projectFilePath = fileName;
                     }
                 }
@@ -1075,7 +1090,13 @@ namespace ReporterTrackLoader
             progressForm = new FormShowExportProgress();
             progressForm.Icon = Icon;
             progressForm.textBoxShowProgress.Text = "";
+            // The export thread reads the project, so it is not edited until the window closes.
+            progressForm.FormClosed += new FormClosedEventHandler(progressForm_FormClosed);
+            Enabled = false;
             progressForm.Show();
+            }
+        private void progressForm_FormClosed(object sender, FormClosedEventArgs e) {
+            Enabled = true;
             }
         delegate void FormCallback(Form form);
         private void CloseForm(Form form) {
@@ -1736,6 +1757,20 @@ namespace ReporterTrackLoader
             if (path != null && path.Contains(relPathCode))
                 path = Path.GetDirectoryName(projectFilePath) + path.Replace(relPathCode, "");
             return path;
+            }
+        /// <summary>
+        /// Gives every sound file of the project its full path while projectFilePath still names the
+        /// old project file, so that the files are still found once the project is saved elsewhere.
+        /// </summary>
+        private void RetAbsolutePaths() {
+            for (int i = 0; i < currProject.sndTrkFiles.Count; i++)
+                currProject.sndTrkFiles[i] = RetAbsolutePath(currProject.sndTrkFiles[i]);
+            foreach (Track track in currProject.GetTracks())
+                foreach (Stop stop in track.Stops) {
+                    stop.currStopTrack = RetAbsolutePath(stop.currStopTrack);
+                    stop.nxtStopTrack = RetAbsolutePath(stop.nxtStopTrack);
+                    }
+            currProject.doorPreventFile = RetAbsolutePath(currProject.doorPreventFile);
             }
         /// <summary>
         /// This does the reverse of RetAbsolutePath, but only for paths that contain the project

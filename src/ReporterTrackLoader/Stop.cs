@@ -109,7 +109,8 @@ namespace ReporterTrackLoader
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Built from fields that Equals compares exactly, so equal stops hash alike.
+            return gpsPointLat.GetHashCode() ^ gpsPointLong.GetHashCode() ^ (radius << 16 | durationOfStop) ^ (int)typeOfPoint;
         }
         public override Boolean Equals(object obj)
         {
@@ -205,6 +206,8 @@ namespace ReporterTrackLoader
             target.typeOfPoint = typeOfPoint;
             target.currStopTrack = currStopTrack;
             target.nxtStopTrack = nxtStopTrack;
+            target.currStopIndex = currStopIndex;
+            target.nxtStopIndex = nxtStopIndex;
 
             return target;
         }

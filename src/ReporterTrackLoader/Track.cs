@@ -44,7 +44,8 @@ namespace ReporterTrackLoader
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Equal tracks hold as many stops.
+            return stops.Count;
         }
         public override Boolean Equals(object obj)
         {

@@ -45,6 +45,8 @@ namespace ReporterTrackLoader
                 bufferHead = br.ReadBytes(44 + 2);
 
                 bufferHead[16] = 16;
+                // The RIFF size drops the two bytes that leave the fmt chunk.
+                BitConverter.GetBytes(BitConverter.ToUInt32(bufferHead, 4) - 2).CopyTo(bufferHead, 4);
                 for (byte i = 0; i < 8; i++)
                 {
                     bufferHead[36 + i] = bufferHead[38 + i];

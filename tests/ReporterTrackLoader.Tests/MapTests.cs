@@ -37,6 +37,7 @@ public class MapTests
             Ui.Answer(() => Ui.Click(form, "buttonSetCoordinate"), (Action<Form>)(dialog => {
                 GMapControl gmap = Ui.Get<GMapControl>(dialog, "gmap");
                 Assert.Equal(expected, gmap.Position);
+                Assert.Equal(2, gmap.Overlays.Count);
                 Assert.Equal(10, gmap.Zoom);
                 Assert.Same(GoogleMapProvider.Instance, gmap.MapProvider);
                 Ui.Call(gmap, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
@@ -63,6 +64,7 @@ public class MapTests
             last.GPS_PointLat = 50.453; last.GPS_PointLong = 30.519;
             Ui.Answer(() => Ui.Click(form, "buttonShowCurrentTrack"), (Action<Form>)(dialog => {
                 GMapControl gmap = Ui.Get<GMapControl>(dialog, "gmap");
+                Assert.Equal(2, gmap.Overlays.Count);
                 GMapOverlay markers = gmap.Overlays[0];
                 Assert.Equal(7, markers.Markers.Count);
                 Assert.Equal("Рядом", markers.Markers[2].ToolTipText);

@@ -79,13 +79,19 @@ public class ProjectTests
             Assert.Equal("rynok", grid.Rows[1].Cells["currStopTrackID"].Value);
             Assert.Equal(50.46, ((Stop)grid.Rows[1].DataBoundItem).GPS_PointLat);
             Assert.Equal("door", Ui.Get<Label>(form, "labelCurrDoorPreventFile").Text);
+            string moved = Path.Combine(Ui.TempDir(), "moved.rtl");
+            Ui.Answer(() => Ui.Call(grid, "OnCellDoubleClick", new DataGridViewCellEventArgs(grid.Columns["nxtStopTrackID"].Index, 1)),
+                Ui.MakeWav(Path.Combine(dir, "depo.wav")));
+            Ui.Answer(() => Ui.Click(form, "buttonSavePrgAs"), moved);
+            Assert.Equal(new[] { "Ошибок не обнаружено" },
+                Ui.Answer(() => Ui.Click(form, "buttonCheckForErrorsCurrTrack"), DialogResult.OK));
 
             Project opened = Ui.Get<Project>(form, "currProject");
             List<string> texts = Ui.Answer(() => Ui.Click(form, "buttonOpenPrg"), notProject, DialogResult.OK);
             Assert.StartsWith("Exception: ", texts[0]);
             Assert.Same(opened, Ui.Get<Project>(form, "currProject"));
             Assert.Single(opened.Tracks);
-            Assert.Equal(file, Ui.Get<string>(form, "projectFilePath"));
+            Assert.Equal(moved, Ui.Get<string>(form, "projectFilePath"));
             Assert.Empty(Ui.Answer(() => Ui.Click(form, "buttonNewPrg")));
             form.Dispose();
             });
@@ -131,9 +137,11 @@ public class ProjectTests
             FormMain form = Ui.OpenMain();
             MakeProject(form, dir);
             Ui.Call(form, "RunProgressForm");
+            Assert.False(form.Enabled);
             Ui.Click(Ui.Get<Form>(form, "progressForm"), "buttonStop");
             Assert.Equal(new[] { "Экспорт проекта прерван" },
                 Ui.Answer(() => Ui.Call(form, "ExportToDir", target + "/", false), DialogResult.OK));
+            Assert.True(form.Enabled);
             Assert.False(File.Exists(Path.Combine(target, "routes", "routeID_Table.csv")));
             form.Dispose();
             });

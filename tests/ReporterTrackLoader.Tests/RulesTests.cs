@@ -82,6 +82,7 @@ public class RulesTests
         Project project = Sample();
         Project copy = (Project)project.Clone();
         Assert.True(project.Equals(copy));
+        Assert.Equal(project.GetTracks()[0].Stops[0].GetHashCode(), copy.GetTracks()[0].Stops[0].GetHashCode());
         copy.GetTracks()[0].Stops[1].Name = "Рынок";
         Assert.Equal("", project.GetTracks()[0].Stops[1].Name);
         Assert.False(project.Equals(copy));
@@ -113,6 +114,7 @@ public class RulesTests
         Stop first = project.GetTracks()[0].Stops[0];
         Stop second = project.GetTracks()[0].Stops[1];
         Assert.Equal(new[] { 0, 1, 1, -1 }, new[] { first.currStopIndex, first.nxtStopIndex, second.currStopIndex, second.nxtStopIndex });
+        Assert.Equal(1, ((Stop)first.Clone()).nxtStopIndex);
         first.currStopTrack = first.nxtStopTrack = second.currStopTrack = null;
         second.nxtStopIndex = 3;
         project.RegenReportsFiles();

@@ -49,15 +49,25 @@ public class StopsTests
             SelectOnly(grid, 0);
             Ui.AddStop(form, "Б");
             Assert.Equal(new[] { "А", "Б", "В" }, Names(grid));
+            SelectOnly(grid, 2);
+            Key(form, Keys.Control | Keys.X);
+            SelectOnly(grid, 0);
+            Key(form, Keys.Control | Keys.V);
+            Assert.Equal(new[] { "А", "В", "Б" }, Names(grid));
             foreach (DataGridViewRow row in grid.Rows) {
                 Assert.Equal("Остановка", row.Cells["typeOfPoint"].Value);
                 Assert.Equal("Предупр. до закр.", row.Cells["preventOfClsDoor"].Value);
                 }
-            ChooseInCombo(grid, 1, "typeOfPoint", 1);
-            Assert.Equal(Stop.TYPE_OF_POINT.NEAR_OBJ_POINT, ((Stop)grid.Rows[1].DataBoundItem).typeOfPoint);
-            Assert.Null(grid.Rows[1].Cells["preventOfClsDoor"].Value);
+            ChooseInCombo(grid, 2, "typeOfPoint", 1);
+            Assert.Equal(Stop.TYPE_OF_POINT.NEAR_OBJ_POINT, ((Stop)grid.Rows[2].DataBoundItem).typeOfPoint);
+            Assert.Null(grid.Rows[2].Cells["preventOfClsDoor"].Value);
             Assert.Contains("Количество близких объектов: 1", Ui.Get<TextBox>(form, "textBoxTrackDescription").Text);
             ChooseInCombo(grid, 0, "preventOfClsDoor", 2);
+            Assert.Equal(Stop.TYPE_OF_POINT.STOP_ALWAYS_PREVENT_POINT, a.typeOfPoint);
+            ChooseInCombo(grid, 1, "typeOfPoint", 0);
+            grid.CurrentCell = grid.Rows[0].Cells["preventOfClsDoor"];
+            grid.BeginEdit(true);
+            grid.EndEdit();
             Assert.Equal(Stop.TYPE_OF_POINT.STOP_ALWAYS_PREVENT_POINT, a.typeOfPoint);
             ChooseInCombo(grid, 0, "preventOfClsDoor", 0);
             Assert.Equal(Stop.TYPE_OF_POINT.STOP_POINT, a.typeOfPoint);
@@ -77,8 +87,8 @@ public class StopsTests
             Assert.NotSame(a, grid.Rows[1].DataBoundItem);
             Assert.Equal(a, grid.Rows[1].DataBoundItem);
             Ui.Get<ListBox>(form, "listBoxTracks").SelectedIndex = 0;
-            Assert.Equal(new[] { "Б", "В" }, Names(grid));
-            Assert.Equal("Близкий объект", grid.Rows[0].Cells["typeOfPoint"].Value);
+            Assert.Equal(new[] { "В", "Б" }, Names(grid));
+            Assert.Equal("Близкий объект", grid.Rows[1].Cells["typeOfPoint"].Value);
             form.Dispose();
             });
     }
