@@ -261,10 +261,12 @@ namespace ReporterTrackLoader
                 if(cmb != null) {
                     cmb.SelectedIndexChanged -= new EventHandler(StopTypeComboBox_SelectedIndexChanged);
                     cmb.SelectedIndexChanged += new EventHandler(StopTypeComboBox_SelectedIndexChanged);
-                    // The index starts at the cell's own item, so a combo left unchanged keeps the
-                    // stop's type. Mono opens the combo at its first item, so the item is chosen here.
-                    cmb.SelectedItem = dataGridView.CurrentCell.Value;
-                    stopTypeSelectedIndex = cmb.SelectedIndex;
+                    // The index starts at the cell's own item, -1 for none, so a combo left unchanged
+                    // keeps the stop's type. Mono opens the combo at its first item, keeps no -1 and
+                    // moves its earlier editors of the column along, so the index is stored last.
+                    int selectedIndex = cmb.FindStringExact((string)dataGridView.CurrentCell.Value);
+                    cmb.SelectedIndex = selectedIndex;
+                    stopTypeSelectedIndex = selectedIndex;
                     }
                 }
             }

@@ -65,10 +65,10 @@ public class StopsTests
             ChooseInCombo(grid, 0, "preventOfClsDoor", 2);
             Assert.Equal(Stop.TYPE_OF_POINT.STOP_ALWAYS_PREVENT_POINT, a.typeOfPoint);
             ChooseInCombo(grid, 1, "typeOfPoint", 0);
-            grid.CurrentCell = grid.Rows[0].Cells["preventOfClsDoor"];
+            grid.CurrentCell = grid.Rows[2].Cells["preventOfClsDoor"];
             grid.BeginEdit(true);
             grid.EndEdit();
-            Assert.Equal(Stop.TYPE_OF_POINT.STOP_ALWAYS_PREVENT_POINT, a.typeOfPoint);
+            Assert.Equal(Stop.TYPE_OF_POINT.NEAR_OBJ_POINT, ((Stop)grid.Rows[2].DataBoundItem).typeOfPoint);
             ChooseInCombo(grid, 0, "preventOfClsDoor", 0);
             Assert.Equal(Stop.TYPE_OF_POINT.STOP_POINT, a.typeOfPoint);
             Assert.Equal("Не предупр.", grid.Rows[0].Cells["preventOfClsDoor"].Value);
