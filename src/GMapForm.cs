@@ -170,17 +170,18 @@ public partial class GMapForm : Form
             routesOverlay.Routes.Add(route);
         }
 
+        //добавление слоев на карту
+        // The overlays must be on the map before ZoomAndCenterMarkers, because it looks the
+        // overlay up by its Id.
+        gmap.Overlays.Add(markersOverlay);
+        // A route none of whose stops has a position has no line to show.
+        if (routesOverlay != null)
+            gmap.Overlays.Add(routesOverlay);
+
         // In this mode the map frames the stops and the arrow starts at the resulting map center,
         // not at the stored point.
         if (zoomToFitAllMarkers)
         {
-            // The overlays must be on the map before ZoomAndCenterMarkers, because it looks the
-            // overlay up by its Id.
-            gmap.Overlays.Add(markersOverlay);
-            // A route none of whose stops has a position has no line to show.
-            if (routesOverlay != null)
-                gmap.Overlays.Add(routesOverlay);
-
             // Each stop adds both a pin and a circle, so a single stop already gives a count of 2.
             if (markersOverlay.Markers.Count > 1) {
                 //если маркеров больше одного, подбираем масштаб и центр так, чтобы отображались все маркеры
@@ -219,13 +220,6 @@ public partial class GMapForm : Form
         marker.IsHitTestVisible = false;
         markersOverlay.Markers.Add(marker);
 
-        //добавление слоев на карту
-        // In the fit mode above they are already on the map.
-        if (!zoomToFitAllMarkers) {
-            gmap.Overlays.Add(markersOverlay);
-            if (routesOverlay != null)
-                gmap.Overlays.Add(routesOverlay);
-        }
         //determine local position of markers
         foreach (GMapMarker m in markersOverlay.Markers)
         {
