@@ -202,14 +202,14 @@ public class DragDropAbleDataGridView:DataGridView
 			dataGridRowBuffer.Add(dataGridViewRow);
 		}
 		this.copyWithRemoving = copyWithRemoving;
-		ShopCopyEffect();
+		ShowCopyEffect();
 	}
 
 	/// <summary>
 	/// Briefly blacks the grid lines and hides the border as feedback. The timer is created once
 	/// and reused; while it runs the grid colour is already black, and the saved one is kept.
 	/// </summary>
-	public void ShopCopyEffect()
+	public void ShowCopyEffect()
 	{
 		if (this.dataGridViewEffectDelay == null || !this.dataGridViewEffectDelay.Enabled)
 		{
@@ -247,10 +247,10 @@ public class DragDropAbleDataGridView:DataGridView
 		{
 			return;
 		}
-		int num = Rows.Count;
+		int insertIndex = Rows.Count;
 		if (CurrentRow != null)
 		{
-			num = CurrentRow.Index + 1;
+			insertIndex = CurrentRow.Index + 1;
 		}
 		// The flag is cleared here, so a later paste of the same buffer takes the copy branch.
 		if (this.copyWithRemoving)
@@ -259,21 +259,21 @@ public class DragDropAbleDataGridView:DataGridView
 			// The cut rows leave their places first; each one above the insert point moves it up.
 			foreach (DataGridViewRow dataGridViewRow in this.dataGridRowBuffer)
 			{
-				if (num > dataGridViewRow.Index)
+				if (insertIndex > dataGridViewRow.Index)
 				{
-					num--;
+					insertIndex--;
 				}
 				Rows.Remove(dataGridViewRow);
 			}
 			foreach (DataGridViewRow row in this.dataGridRowBuffer)
 			{
-				Rows.Insert(num, row);
+				Rows.Insert(insertIndex, row);
 			}
 		}
 		else {
-			foreach (DataGridViewRow dataGridViewRow2 in this.dataGridRowBuffer)
+			foreach (DataGridViewRow dataGridViewRow in this.dataGridRowBuffer)
 			{
-				Rows.Insert(num, (DataGridViewRow)dataGridViewRow2.Clone());
+				Rows.Insert(insertIndex, (DataGridViewRow)dataGridViewRow.Clone());
 			}
 		}
 	}
@@ -363,17 +363,17 @@ public class DragDropAbleDataGridView:DataGridView
 			{
 				Point point = PointToClient(new Point(e.X, e.Y));
 				DataGridView.HitTestInfo hitTestInfo = HitTest(point.X, point.Y);
-				int num = hitTestInfo.RowIndex;
+				int targetIndex = hitTestInfo.RowIndex;
 				// Below the last row the target is Rows.Count, an append. The column header
 				// refuses the drop.
-				if (num == -1)
+				if (targetIndex == -1)
 				{
 					if (hitTestInfo.Type == DataGridViewHitTestType.ColumnHeader)
 					{
 						e.Effect = DragDropEffects.None;
 						return;
 					}
-					num = Rows.Count;
+					targetIndex = Rows.Count;
 				}
 				e.Effect = DragDropEffects.Move;
 				// Keeps whole rows selected during the drag, since selected cells may cover rows
@@ -386,20 +386,20 @@ public class DragDropAbleDataGridView:DataGridView
 					}
 				}
 				// Repaints only when the marker moves, which avoids constant redraws.
-				if (this.dragDropCurrentIndex != num)
+				if (this.dragDropCurrentIndex != targetIndex)
 				{
-					this.dragDropCurrentIndex = num;
+					this.dragDropCurrentIndex = targetIndex;
 					Invalidate();
 				}
 			}
 		}
 		else {
-			Point point2 = PointToClient(new Point(e.X, e.Y));
-			DataGridView.HitTestInfo hitTestInfo2 = HitTest(point2.X, point2.Y);
-			int num2 = hitTestInfo2.RowIndex;
-			if (this.dragDropCurrentIndex != num2)
+			Point point = PointToClient(new Point(e.X, e.Y));
+			DataGridView.HitTestInfo hitTestInfo = HitTest(point.X, point.Y);
+			int targetIndex = hitTestInfo.RowIndex;
+			if (this.dragDropCurrentIndex != targetIndex)
 			{
-				this.dragDropCurrentIndex = num2;
+				this.dragDropCurrentIndex = targetIndex;
 				Invalidate();
 			}
 		}
@@ -422,9 +422,9 @@ public class DragDropAbleDataGridView:DataGridView
 			}
 			else if (this.dragDropCurrentIndex >= RowCount)
 			{
-				using (Pen pen2 = new Pen(Color.Red, 3f))
+				using (Pen pen = new Pen(Color.Red, 3f))
 				{
-					e.Graphics.DrawLine(pen2, e.CellBounds.Left, e.CellBounds.Bottom - 1, e.CellBounds.Right, e.CellBounds.Bottom - 1);
+					e.Graphics.DrawLine(pen, e.CellBounds.Left, e.CellBounds.Bottom - 1, e.CellBounds.Right, e.CellBounds.Bottom - 1);
 				}
 			}
 		}
@@ -437,10 +437,10 @@ public class DragDropAbleDataGridView:DataGridView
 		this.dragDropCurrentIndex = -1;
 		Point point = PointToClient(new Point(e.X, e.Y));
 		DataGridView.HitTestInfo hitTestInfo = HitTest(point.X, point.Y);
-		int num = hitTestInfo.RowIndex;
-		if (num == -1 && hitTestInfo.Type != DataGridViewHitTestType.ColumnHeader)
+		int targetIndex = hitTestInfo.RowIndex;
+		if (targetIndex == -1 && hitTestInfo.Type != DataGridViewHitTestType.ColumnHeader)
 		{
-			num = Rows.Count;
+			targetIndex = Rows.Count;
 		}
 		// Internal moves only, and only with at least two rows.
 		if (!e.Data.GetDataPresent(DataFormats.FileDrop, false) && e.Effect == DragDropEffects.Move && SelectedRows.Count != 0 && Rows.Count > 1)
@@ -449,79 +449,74 @@ public class DragDropAbleDataGridView:DataGridView
 			{
 				foreach (DataGridViewRow dataGridViewRow in SelectedRows)
 				{
-					DataGridViewRow dataGridViewRow2 = dataGridViewRow;
 					// As in the bound branch below, a removal above the target shifts it up.
-					if (num > dataGridViewRow.Index)
+					if (targetIndex > dataGridViewRow.Index)
 					{
-						num--;
+						targetIndex--;
 					}
 					Rows.Remove(dataGridViewRow);
-					Rows.Insert(num, dataGridViewRow2);
+					Rows.Insert(targetIndex, dataGridViewRow);
 				}
 			}
 			else {
 				// Bound grid: items are moved inside the data source through a BindingSource
 				// wrapped around it.
-				object obj = null;
-				BindingSource bindingSource = new BindingSource();
-				BindingSource bindingSource2 = new BindingSource();
-				bindingSource2.DataSource = DataSource;
-				foreach (object obj2 in SelectedRows)
+				object currentItem = null;
+				BindingSource movedItems = new BindingSource();
+				BindingSource itemsBindingSource = new BindingSource();
+				itemsBindingSource.DataSource = DataSource;
+				foreach (DataGridViewRow dataGridViewRow in SelectedRows)
 				{
-					DataGridViewRow dataGridViewRow3 = (DataGridViewRow)obj2;
 					// Each removal above the target shifts it up. Example: rows 1 and 2 dragged to
 					// index 5 leave a target of 3.
-					if (num > dataGridViewRow3.Index)
+					if (targetIndex > dataGridViewRow.Index)
 					{
-						num--;
+						targetIndex--;
 					}
-					object track = bindingSource2[dataGridViewRow3.Index];
-					bindingSource.Add(track);
+					object item = itemsBindingSource[dataGridViewRow.Index];
+					movedItems.Add(item);
 					// Remembers the data item of the row that was current at mouse down, so the
 					// current cell can follow it.
-					if (Rows[dataGridViewRow3.Index] == this.currentRow)
+					if (Rows[dataGridViewRow.Index] == this.currentRow)
 					{
-						obj = track;
+						currentItem = item;
 					}
-					bindingSource2.RemoveAt(dataGridViewRow3.Index);
+					itemsBindingSource.RemoveAt(dataGridViewRow.Index);
 				}
-				if (num < 0)
+				if (targetIndex < 0)
 				{
-					num = 0;
-					num = bindingSource2.Count;
+					targetIndex = itemsBindingSource.Count;
 				}
-				else if (num >= bindingSource2.Count)
+				else if (targetIndex >= itemsBindingSource.Count)
 				{
-					num = bindingSource2.Count;
+					targetIndex = itemsBindingSource.Count;
 				}
-				bool flag = false;
-				foreach (object obj3 in bindingSource)
+				bool currentItemMoved = false;
+				foreach (object item in movedItems)
 				{
-					object track2 = obj3;
-					bindingSource2.Insert(num, track2);
-					if (track2 == obj)
+					itemsBindingSource.Insert(targetIndex, item);
+					if (item == currentItem)
 					{
 						if (CurrentCell != null)
 						{
-							CurrentCell = this[CurrentCell.ColumnIndex, num];
+							CurrentCell = this[CurrentCell.ColumnIndex, targetIndex];
 							CancelEdit();
 						}
-						flag = true;
+						currentItemMoved = true;
 					}
 				}
-				if (!flag && CurrentCell != null)
+				if (!currentItemMoved && CurrentCell != null)
 				{
-					CurrentCell = this[CurrentCell.ColumnIndex, num];
+					CurrentCell = this[CurrentCell.ColumnIndex, targetIndex];
 					CancelEdit();
 				}
 				ClearSelection();
 				// Reselects the moved block, starting at the target index.
-				for (int i = 0; i < bindingSource.Count; i++)
+				for (int i = 0; i < movedItems.Count; i++)
 				{
-					int index2 = num++;
-					Rows[index2].Selected = true;
+					Rows[targetIndex++].Selected = true;
 				}
-				bindingSource.Clear();
+				movedItems.Clear();
 				DataSource = DataSource;
 			}
 		}

@@ -31,8 +31,8 @@ namespace ReporterTrackLoader
             this.buttonNewPrg = new System.Windows.Forms.Button();
             this.buttonRemoveTrack = new System.Windows.Forms.Button();
             this.buttonAddTrack = new System.Windows.Forms.Button();
-            this.buttonMoveTackDown = new System.Windows.Forms.Button();
-            this.buttonMoveTackUp = new System.Windows.Forms.Button();
+            this.buttonMoveTrackDown = new System.Windows.Forms.Button();
+            this.buttonMoveTrackUp = new System.Windows.Forms.Button();
             this.buttonEditTrack = new System.Windows.Forms.Button();
             this.textBoxTrackDescription = new System.Windows.Forms.TextBox();
             this.labelStopsList = new System.Windows.Forms.Label();
@@ -180,25 +180,25 @@ namespace ReporterTrackLoader
             this.buttonAddTrack.UseVisualStyleBackColor = true;
             this.buttonAddTrack.Click += new System.EventHandler(this.buttonAddTrack_Click);
             // 
-            // buttonMoveTackDown
+            // buttonMoveTrackDown
             // 
-            this.buttonMoveTackDown.Location = new System.Drawing.Point(121, 171);
-            this.buttonMoveTackDown.Name = "buttonMoveTackDown";
-            this.buttonMoveTackDown.Size = new System.Drawing.Size(127, 23);
-            this.buttonMoveTackDown.TabIndex = 10;
-            this.buttonMoveTackDown.Text = "Переместить вниз";
-            this.buttonMoveTackDown.UseVisualStyleBackColor = true;
-            this.buttonMoveTackDown.Click += new System.EventHandler(this.buttonMoveTackDown_Click);
+            this.buttonMoveTrackDown.Location = new System.Drawing.Point(121, 171);
+            this.buttonMoveTrackDown.Name = "buttonMoveTrackDown";
+            this.buttonMoveTrackDown.Size = new System.Drawing.Size(127, 23);
+            this.buttonMoveTrackDown.TabIndex = 10;
+            this.buttonMoveTrackDown.Text = "Переместить вниз";
+            this.buttonMoveTrackDown.UseVisualStyleBackColor = true;
+            this.buttonMoveTrackDown.Click += new System.EventHandler(this.buttonMoveTrackDown_Click);
             // 
-            // buttonMoveTackUp
+            // buttonMoveTrackUp
             // 
-            this.buttonMoveTackUp.Location = new System.Drawing.Point(121, 142);
-            this.buttonMoveTackUp.Name = "buttonMoveTackUp";
-            this.buttonMoveTackUp.Size = new System.Drawing.Size(127, 23);
-            this.buttonMoveTackUp.TabIndex = 9;
-            this.buttonMoveTackUp.Text = "Переместить вверх";
-            this.buttonMoveTackUp.UseVisualStyleBackColor = true;
-            this.buttonMoveTackUp.Click += new System.EventHandler(this.buttonMoveTackUp_Click);
+            this.buttonMoveTrackUp.Location = new System.Drawing.Point(121, 142);
+            this.buttonMoveTrackUp.Name = "buttonMoveTrackUp";
+            this.buttonMoveTrackUp.Size = new System.Drawing.Size(127, 23);
+            this.buttonMoveTrackUp.TabIndex = 9;
+            this.buttonMoveTrackUp.Text = "Переместить вверх";
+            this.buttonMoveTrackUp.UseVisualStyleBackColor = true;
+            this.buttonMoveTrackUp.Click += new System.EventHandler(this.buttonMoveTrackUp_Click);
             // 
             // buttonEditTrack
             // 
@@ -526,10 +526,10 @@ namespace ReporterTrackLoader
             this.Controls.Add(this.buttonExportPrgToDir);
             this.Controls.Add(this.buttonEditTrack);
             this.Controls.Add(this.buttonSavePrgAs);
-            this.Controls.Add(this.buttonMoveTackDown);
+            this.Controls.Add(this.buttonMoveTrackDown);
             this.Controls.Add(this.buttonRemoveSelectedStops);
             this.Controls.Add(this.buttonSetCoordinate);
-            this.Controls.Add(this.buttonMoveTackUp);
+            this.Controls.Add(this.buttonMoveTrackUp);
             this.Controls.Add(this.labelStopsList);
             this.Controls.Add(this.buttonGetSoundtrackID);
             this.Controls.Add(this.buttonRemoveTrack);
@@ -568,8 +568,8 @@ namespace ReporterTrackLoader
         private System.Windows.Forms.Button buttonNewPrg;
         private System.Windows.Forms.Button buttonRemoveTrack;
         private System.Windows.Forms.Button buttonAddTrack;
-        private System.Windows.Forms.Button buttonMoveTackDown;
-        private System.Windows.Forms.Button buttonMoveTackUp;
+        private System.Windows.Forms.Button buttonMoveTrackDown;
+        private System.Windows.Forms.Button buttonMoveTrackUp;
         private System.Windows.Forms.Button buttonEditTrack;
         private System.Windows.Forms.TextBox textBoxTrackDescription;
         private System.Windows.Forms.Label labelStopsList;

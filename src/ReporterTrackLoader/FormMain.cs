@@ -246,7 +246,6 @@ namespace ReporterTrackLoader
             if( e.RowIndex < 0 || e.ColumnIndex < 0 )
                 return;
             DataGridView dataGridView = (DataGridView)sender;
-            DataGridViewCell cell = dataGridView.Rows[e.RowIndex].Cells[e.ColumnIndex];
             MessageBox.Show("Введено недопустимое значение", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error);
             dataGridView.CancelEdit();
         }
@@ -271,9 +270,7 @@ namespace ReporterTrackLoader
                 }
             }
         void StopTypeComboBox_SelectedIndexChanged(object sender, EventArgs e) {
-            var currentCell = (ComboBox)sender;
-            DataGridView dataGridView = dataGridViewStops;
-            stopTypeSelectedIndex = currentCell.SelectedIndex;
+            stopTypeSelectedIndex = ((ComboBox)sender).SelectedIndex;
             }
         #region Data Binding
         /// <summary>
@@ -401,7 +398,6 @@ namespace ReporterTrackLoader
             }
         private void ReFillDataGridView() {
             dataGridViewStops.ClearSelection();  // Remove selection
-            BindingList<Stop> reportDataTable = (BindingList<Stop>)dataGridViewStops.DataSource;
             foreach (DataGridViewRow row in dataGridViewStops.Rows)
                 StoreDataToDataGridViewRow (row);
             RemoveUnusedSoundTracks();
@@ -502,7 +498,7 @@ namespace ReporterTrackLoader
             this.copyWithRemoving = copyWithRemoving;
             if (this.copyWithRemoving)
                 src = (BindingList<Stop>)dataGridView.DataSource;
-            dataGridViewStops.ShopCopyEffect();
+            dataGridViewStops.ShowCopyEffect();
         }
         /// <summary>
         /// With one row selected, the stops go after it. Otherwise they go at the end. Every item
@@ -639,7 +635,7 @@ namespace ReporterTrackLoader
             player.Close();
         }
         private void DataGridViewInitValOfCurrentCell() {
-            DataGridView dataGridView = (DataGridView)dataGridViewStops;
+            DataGridView dataGridView = dataGridViewStops;
             DataGridViewCell cell = dataGridView.CurrentCell;
             object o = cell.Value;
             if (o == null)
@@ -652,16 +648,14 @@ namespace ReporterTrackLoader
             else 
             if (cell.ColumnIndex == dataGridViewStops.Columns["currStopTrackID"].Index) {
                 stop.currStopTrack = null;
-                o = stop.currStopTrack;
                 RemoveUnusedSoundTracks();
-                cell.Value = o;
+                cell.Value = stop.currStopTrack;
                 }
             else 
             if (cell.ColumnIndex == dataGridViewStops.Columns["nxtStopTrackID"].Index) {
                 stop.nxtStopTrack = null;
-                o = stop.nxtStopTrack;
                 RemoveUnusedSoundTracks();
-                cell.Value = o;
+                cell.Value = stop.nxtStopTrack;
                 }
         }
         private bool CheckForEmptySelectedTrack() {
@@ -744,7 +738,7 @@ namespace ReporterTrackLoader
             stop.GPS_PointLong = pointLong;
             }
         #endregion Работа с элементами управления
-        #region Сervice methods
+        #region Service methods
         //----------------------------------
         // Конструктор, обработка формы
 
@@ -770,7 +764,6 @@ namespace ReporterTrackLoader
             CreateNewProject();
             }
         private void listViewTracks_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e) {
-            ListView listView = (ListView)sender;
             }
         private void buttonOpenPrg_Click(object sender, EventArgs e) {
             OpenExistingProject();
@@ -796,10 +789,10 @@ namespace ReporterTrackLoader
         private void buttonEditTrack_Click(object sender, EventArgs e) {
             ListBoxTracksEditSelectedTrack();
             }
-        private void buttonMoveTackUp_Click(object sender, EventArgs e) {
+        private void buttonMoveTrackUp_Click(object sender, EventArgs e) {
             ListBoxTracksMoveUpSelectedTrack();
             }
-        private void buttonMoveTackDown_Click(object sender, EventArgs e) {
+        private void buttonMoveTrackDown_Click(object sender, EventArgs e) {
             ListBoxTracksMoveDownSelectedTrack();
             }
         private void buttonPlayStop_Click(object sender, EventArgs e) {
@@ -983,7 +976,7 @@ namespace ReporterTrackLoader
                         CreateSavePoint();
                         }
                     catch (Exception e) {
-                        ShowExeption(e);
+                        ShowException(e);
                         }
                     }
                 InitListBoxTracks();
@@ -1031,18 +1024,7 @@ namespace ReporterTrackLoader
         private void SaveProjectAs() {
             if (CheckForProjectErrors (true) != DialogResult.Yes)
                 return;
-            bool exists = true;
-            if (projectFilePath == null)
-                exists = false;
-            else
-                if (!File.Exists(projectFilePath))
-                    exists = false;
-            string dirName = defaultPath;
-            if (!exists)
-                dirName = defaultPath;
-            else
-                dirName = projectFilePath;
-            exists = false;
+            bool exists = false;
             SaveFileDialog dialog = new SaveFileDialog();
             dialog.RestoreDirectory = false;
             if (File.Exists(projectFilePath))
@@ -1119,15 +1101,15 @@ namespace ReporterTrackLoader
                 form.Update();
                 }
             }
-        private void ProgressForm() {
-            ProgressForm(false);
+        private void CloseProgressForm() {
+            CloseProgressForm(false);
             }
         /// <summary>
         /// exportComplete true means the export finished, so the window closes without any message.
         /// Otherwise the window closes, and a cancel notice is shown if the user stopped the
         /// export.
         /// </summary>
-        private void ProgressForm(bool exportComplete) {
+        private void CloseProgressForm(bool exportComplete) {
             if(progressForm == null)     return;
             if(exportComplete)
                 progressForm.stopExporting = exportComplete;
@@ -1157,12 +1139,12 @@ namespace ReporterTrackLoader
         /// <summary>
         /// Returns true when the user has asked to stop. The window is closed at that point.
         /// </summary>
-        private bool GetExporting() {
+        private bool GetStopExporting() {
             if(progressForm == null)     return false;
-            bool exporting = progressForm.stopExporting;
-            if(exporting)
-                ProgressForm();
-            return exporting;
+            bool stopExporting = progressForm.stopExporting;
+            if(stopExporting)
+                CloseProgressForm();
+            return stopExporting;
             }
         #endregion Работа с окном прогресса экспорта
         #region Экспорт проекта
@@ -1230,7 +1212,7 @@ namespace ReporterTrackLoader
             List<string> dirs               = new List<string>();
             List<string> files              = new List<string>();
             List<Exception> exceptions      = new List<Exception>();
-            BindingList<Track> stopsList    = currProject.GetTracks();
+            BindingList<Track> tracksList   = currProject.GetTracks();
             //----------------------------------
             // Формирование списка каталогов
             dirs.Add(dir + "routes");
@@ -1243,7 +1225,7 @@ namespace ReporterTrackLoader
                     // Cancellation is checked after every step. A stop requested from the progress
                     // window ends the export right there, with the files written so far left in
                     // place.
-                    if(GetExporting())
+                    if(GetStopExporting())
                         return;
                     }
                 catch(Exception e) {
@@ -1253,25 +1235,21 @@ namespace ReporterTrackLoader
             //----------------------------------
             // Экспорт таблицы маршрутов
             files.Clear();
-            string strForWriting = "";
-            string srcPath       = "";
+            string tableText     = "";
             string dstPath       = "";
             // Route table: one line per route, "number;name", numbered from 1 in list order. Route
             // number n matches the stop table file "n.csv" written below.
-            foreach (Track track in stopsList) {
-                // The result is discarded. The numbering below calls IndexOf again.
-                stopsList.IndexOf(track);
-                strForWriting = srcPath +
-                                (stopsList.IndexOf(track) + 1).ToString() + ";" +
+            foreach (Track track in tracksList) {
+                tableText +=
+                                (tracksList.IndexOf(track) + 1).ToString() + ";" +
                                 track.Name   + Environment.NewLine;
-                srcPath = strForWriting;
             }
             try {
                 dstPath = dir + @"routes\routeID_Table.csv";
-                StoreToFile(dstPath, srcPath);
+                StoreToFile(dstPath, tableText);
                 files.Add(dstPath);
                 ShowProgressText("Копирование файла " + dstPath);
-                if (GetExporting())
+                if (GetStopExporting())
                     return;
                 }
             catch(Exception e) {
@@ -1279,14 +1257,12 @@ namespace ReporterTrackLoader
                 }
             //----------------------------------
             // Экспорт таблиц объектов для каждого маршрута
-            strForWriting = "";
-            srcPath = "";
             // One table per route. Each line is name;lat;long;radius;dwell;current-track
             // id;next-track id;point type, and ends with a trailing ';'.
-            foreach (Track track in stopsList) {
-                srcPath = "";
+            foreach (Track track in tracksList) {
+                tableText = "";
                 foreach (Stop stop in track.Stops) {
-                    strForWriting = srcPath +
+                    tableText +=
                                 stop.Name  + ";" +
                                 ConvertDoubleToStrWithPoint(stop.GPS_PointLat) + ";" +
                                 ConvertDoubleToStrWithPoint(stop.GPS_PointLong)  + ";" +
@@ -1296,14 +1272,13 @@ namespace ReporterTrackLoader
                                 GetNumTrackFiles(ref stop.nxtStopTrack).ToString() + ";" +
                                 ((int)stop.typeOfPoint).ToString() + ";" +
                                 Environment.NewLine;
-                    srcPath = strForWriting;
                 }
                 try {
-                    dstPath = dir + @"routes\" + (stopsList.IndexOf(track) + 1).ToString() + ".csv";
-                    StoreToFile(dstPath, srcPath);
+                    dstPath = dir + @"routes\" + (tracksList.IndexOf(track) + 1).ToString() + ".csv";
+                    StoreToFile(dstPath, tableText);
                     files.Add(dstPath);
                     ShowProgressText("Копирование файла " + dstPath);
-                    if (GetExporting())
+                    if (GetStopExporting())
                         return;
                     }
                 catch(Exception e) {
@@ -1321,7 +1296,7 @@ namespace ReporterTrackLoader
                     FileCopyWithCmp (preventTrck, dstPath);
                 files.Add(dstPath);
                 ShowProgressText("Копирование файла " + dstPath);
-                if (GetExporting())
+                if (GetStopExporting())
                     return;
                 }
             catch(Exception e) {
@@ -1336,12 +1311,12 @@ namespace ReporterTrackLoader
                 // it adds anything.
                 dstPath = dir + @"sndfiles\" + (filesList.IndexOf(trk) + 1).ToString() + ".wav";
                 try {
-                    string srcPath2 = RetAbsolutePath(trk);
-                    if (!Wave.CopiedWithConvHeadTo44(srcPath2, dstPath)) 
-                        FileCopyWithCmp (srcPath2, dstPath);
+                    string srcPath = RetAbsolutePath(trk);
+                    if (!Wave.CopiedWithConvHeadTo44(srcPath, dstPath)) 
+                        FileCopyWithCmp (srcPath, dstPath);
                     files.Add(dstPath);
                     ShowProgressText("Копирование файла " + dstPath);
-                    if (GetExporting())
+                    if (GetStopExporting())
                         return;
                     }
                 catch(Exception e) {
@@ -1373,7 +1348,7 @@ namespace ReporterTrackLoader
                             if (Directory.Exists(itemSub)) {
                                 Directory.Delete(itemSub, true);
                                 ShowProgressText("Удаление каталога " + itemSub);
-                                if (GetExporting())
+                                if (GetStopExporting())
                                     return;
                                 }
                             }
@@ -1406,7 +1381,7 @@ namespace ReporterTrackLoader
                         try {
                         File.Delete(itemSub);
                         ShowProgressText("Удаление файла " + itemSub);
-                        if (GetExporting())
+                        if (GetStopExporting())
                             return;
                         }
                         catch(Exception e) {
@@ -1417,9 +1392,9 @@ namespace ReporterTrackLoader
             }
             // The progress window is closed before any message box, so the summary is not shown
             // behind it.
-            ProgressForm(true);
+            CloseProgressForm(true);
             if (exceptions.Count > 0) {
-                ShowExeptions(exceptions);
+                ShowExceptions(exceptions);
                 return;
             }
             MessageBox.Show("Экспорт данных в каталог " + dir +
@@ -1498,11 +1473,11 @@ namespace ReporterTrackLoader
                 str = str.Replace(separator, '.');
             return str;
             }
-        private void ShowExeption(Exception e) {
+        private void ShowException(Exception e) {
             MessageBox.Show("Exception: " + e.Message + "Method: " + e.TargetSite.Name,
                 "Неожиданное исключение", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-        private void ShowExeptions(List<Exception> exceptions) {
+        private void ShowExceptions(List<Exception> exceptions) {
             string text = "";
             foreach (Exception e in exceptions)
                 text = text + "Exception: " + e.Message + "Method: " + e.TargetSite.Name + Environment.NewLine;
@@ -1553,7 +1528,6 @@ namespace ReporterTrackLoader
                 }
             }
         private Track ListBoxTracksGetSelectedTrack() {
-            ListBox listBox = listBoxTracks;
             int index = 0;
             GetListBoxTracksSelectedTrack(ref index);
             if (index != -1)
@@ -1795,19 +1769,19 @@ namespace ReporterTrackLoader
                 return;
             List<string> forRemove = new List<string>();
             foreach (string trkFile in currProject.sndTrkFiles) {
-                bool trkFileIsNotUsed = false;
+                bool trkFileIsUsed = false;
                 foreach (Track track in currProject.GetTracks()) {
                     foreach (Stop stop in track.Stops)
                         if (stop.currStopTrack == trkFile || stop.nxtStopTrack == trkFile) {
-                            trkFileIsNotUsed = true;
+                            trkFileIsUsed = true;
                             break;
                             }
-                    if (trkFileIsNotUsed)
+                    if (trkFileIsUsed)
                         break;
                     }
                 // Entries are collected first and removed afterwards, because removing from the
                 // list during the foreach would break the enumeration.
-                if (!trkFileIsNotUsed)
+                if (!trkFileIsUsed)
                     forRemove.Add(trkFile);
                 }
             foreach (var item in forRemove) {
@@ -2070,6 +2044,6 @@ namespace ReporterTrackLoader
         private DialogResult ShowPrjTrackErrors() {
             return ShowPrjTrackErrors (false);
             }
-        #endregion Сervice methods
+        #endregion Service methods
         }
     }

@@ -22,7 +22,7 @@ public class EditingTests
                 Ui.Get<TextBox>(dialog, "textBoxTrackName").Text = "Третий";
                 Ui.Get<Button>(dialog, "buttonCreate").PerformClick();
                 }));
-            Ui.Click(form, "buttonMoveTackUp");
+            Ui.Click(form, "buttonMoveTrackUp");
             AssertRouteNames(list, "Третий", "Первый");
             Assert.Equal(0, list.SelectedIndex);
             List<string> texts = Ui.Answer(() => Ui.Click(form, "buttonRemoveTrack"), DialogResult.OK);
