@@ -32,7 +32,7 @@ namespace ReporterTrackLoader
         }
         /// <summary>
         /// Data size over byte rate. The data chunk follows the fmt chunk, whose size (16 or 18 in
-        /// the files Wave.CheckWavFileHeader accepts) Wave.GetChunkSize gives; Wave.GetWavTrackLenght
+        /// the files Wave.CheckWavFileHeader accepts) Wave.GetChunkSize gives; Wave.GetWavTrackLength
         /// reads only a 44-byte header.
         /// </summary>
         static double GetAudioLength(string filePath)

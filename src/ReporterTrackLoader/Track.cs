@@ -128,12 +128,11 @@ namespace ReporterTrackLoader
 
         public static double GetGPS_2_PointDistance(double lat1, double long1, double lat2, double long2)
         {
-            double dLat1InRad = (long2 - long1) * D2R;
-            double dLong1InRad = (lat2 - lat1) * D2R;
-            double dLatitudeSine = Math.Pow(Math.Sin(dLong1InRad / 2.0), 2.0) + Math.Cos(lat1 * D2R) * Math.Cos(lat2 * D2R) * Math.Pow(Math.Sin(dLat1InRad / 2.0), 2.0);
-            double dLongitudeSine = 2.0 * Math.Atan2(Math.Sqrt(dLatitudeSine), Math.Sqrt(1.0 - dLatitudeSine));
-            double res = 6367000 * dLongitudeSine;
-            return res;
+            double dLongInRad = (long2 - long1) * D2R;
+            double dLatInRad = (lat2 - lat1) * D2R;
+            double haversine = Math.Pow(Math.Sin(dLatInRad / 2.0), 2.0) + Math.Cos(lat1 * D2R) * Math.Cos(lat2 * D2R) * Math.Pow(Math.Sin(dLongInRad / 2.0), 2.0);
+            double centralAngle = 2.0 * Math.Atan2(Math.Sqrt(haversine), Math.Sqrt(1.0 - haversine));
+            return 6367000 * centralAngle;
         }
 
         double NMEA_nDeg2ToDegree(double val)

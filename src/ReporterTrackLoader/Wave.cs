@@ -13,20 +13,14 @@ namespace ReporterTrackLoader
     {
         static public UInt32 GetChunkSize(string filePath)
         {
-            UInt32 chunkSize = 0;
+            byte[] bytes = new byte[4];
             using (FileStream fs = File.Open(filePath, FileMode.Open, FileAccess.Read))
             {
-                BinaryReader br = new BinaryReader(fs);
-                byte[] bytes = new byte[4];
-
                 fs.Seek(16, SeekOrigin.Begin);
                 fs.Read(bytes, 0, bytes.Length);
-                br.Close();
-
-                chunkSize = BitConverter.ToUInt32(bytes, 0);
             }
 
-            return chunkSize;
+            return BitConverter.ToUInt32(bytes, 0);
         }
         static public bool CopiedWithConvHeadTo44(string srcPath, string dstPath)
         {
@@ -41,7 +35,6 @@ namespace ReporterTrackLoader
             try
             {
                 BinaryReader br = new BinaryReader(srcStream);
-                string srcFileName = Path.GetFileNameWithoutExtension(srcPath);
                 bufferHead = br.ReadBytes(44 + 2);
 
                 bufferHead[16] = 16;
@@ -73,7 +66,7 @@ namespace ReporterTrackLoader
             }
             catch (Exception ex)
             {
-                ShowExeption(ex);
+                ShowException(ex);
                 return false;
             }
             finally
@@ -160,8 +153,7 @@ namespace ReporterTrackLoader
                     }
 
 
-                    int sampleRate = 0;
-                    sampleRate = (bufferHead[24 + 1] << 8) | bufferHead[24];
+                    int sampleRate = (bufferHead[24 + 1] << 8) | bufferHead[24];
                     //48kHz, 44.1kHz, 32kHz, 22kHz, 16kHz, 11kHz, 8kHz, 6kHz
                     if ((sampleRate != 48000) && (sampleRate != 44100) && (sampleRate != 32000) &&
                         (sampleRate != 22050) && (sampleRate != 16000) && (sampleRate != 11025) &&
@@ -172,8 +164,7 @@ namespace ReporterTrackLoader
                         return false;
                     }
 
-                    int numChannels = 0;
-                    numChannels = bufferHead[22];
+                    int numChannels = bufferHead[22];
                     if ((numChannels == 0) || (numChannels > 2))
                     {
                         MessageBox.Show("Число каналов Файла \"" + srcFile + "\"" + Environment.NewLine +
@@ -181,8 +172,7 @@ namespace ReporterTrackLoader
                         return false;
                     }
 
-                    int bitsPerSample = 0;
-                    bitsPerSample = ((bufferHead[28 + 2] << 16) |
+                    int bitsPerSample = ((bufferHead[28 + 2] << 16) |
                                     (bufferHead[28 + 1] << 8) |
                                      bufferHead[28 + 0]) / (sampleRate * numChannels);
                     if (bitsPerSample == 1)
@@ -200,7 +190,7 @@ namespace ReporterTrackLoader
                 }
                 catch (Exception ex)
                 {
-                    ShowExeption(ex);
+                    ShowException(ex);
                     return false;
                 }
             }
@@ -208,41 +198,37 @@ namespace ReporterTrackLoader
             return true;
         }
 
-        static public double GetWavTrackLenght(String filePath)
+        static public double GetWavTrackLength(String filePath)
         {
             using (FileStream fsw = File.Open(filePath, FileMode.Open, FileAccess.Read))
             {
                 BinaryReader br = new BinaryReader(fsw);
-                String srcFile = System.IO.Path.GetFileNameWithoutExtension(filePath);
 
                 try
                 {
                     byte[] bufferHead = br.ReadBytes(44);
 
 
-                    string reqta = System.Text.Encoding.Default.GetString(bufferHead);
+                    string chunkIds = System.Text.Encoding.Default.GetString(bufferHead);
 
-                    reqta = reqta.Remove(40);
-                    reqta = reqta.Remove(15, 21);
-                    reqta = reqta.Remove(4, 4);
+                    chunkIds = chunkIds.Remove(40);
+                    chunkIds = chunkIds.Remove(15, 21);
+                    chunkIds = chunkIds.Remove(4, 4);
 
-                    if ((reqta != "RIFFWAVEfmtdata") && (reqta != "RIFFWAVEfmtfact"))
+                    if ((chunkIds != "RIFFWAVEfmtdata") && (chunkIds != "RIFFWAVEfmtfact"))
                         return 0.0;
 
-                    int sampleRate = 0;
-                    sampleRate = (bufferHead[24 + 1] << 8) | bufferHead[24];
+                    int sampleRate = (bufferHead[24 + 1] << 8) | bufferHead[24];
 
                     //48kHz, 44.1kHz, 32kHz, 22kHz, 16kHz, 11kHz, 8kHz, 6kHz
                     if ((sampleRate < 6000) || (sampleRate > 48000))
                         return 0.0;
 
-                    int numChannels = 0;
-                    numChannels = bufferHead[22];
+                    int numChannels = bufferHead[22];
                     if ((numChannels == 0) || (numChannels > 2))
                         return 0.0;
 
-                    int bitsPerSample = 0;
-                    bitsPerSample = ((bufferHead[28 + 2] << 16) |
+                    int bitsPerSample = ((bufferHead[28 + 2] << 16) |
                                     (bufferHead[28 + 1] << 8) |
                                      bufferHead[28 + 0]) / (sampleRate * numChannels);
                     if (bitsPerSample == 0)
@@ -262,13 +248,13 @@ namespace ReporterTrackLoader
                 }
                 catch (Exception ex)
                 {
-                    ShowExeption(ex);
+                    ShowException(ex);
                     return 0.0;
                 }
             }
         }
 
-        static private void ShowExeption(Exception e)
+        static private void ShowException(Exception e)
         {
             MessageBox.Show("Exception: " + e.Message + "Method: " + e.TargetSite.Name, "Неожиданное исключение", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
