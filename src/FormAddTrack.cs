@@ -108,12 +108,12 @@ public class FormAddTrack:Form
 	{
 		TextBox textBox = (TextBox)sender;
 		// Floored at 0, since pasted text can exceed the limit until it is validated.
-		int num = Track.MAX_TRACK_NAME_SIZE - textBox.Text.Length;
-		if (num < 0)
+		int restSymbols = Track.MAX_TRACK_NAME_SIZE - textBox.Text.Length;
+		if (restSymbols < 0)
 		{
-			num = 0;
+			restSymbols = 0;
 		}
-		this.textBoxRestSymbols.Text = num.ToString();
+		this.textBoxRestSymbols.Text = restSymbols.ToString();
 	}
 
 	/// <summary>

@@ -128,7 +128,7 @@ public partial class GMapForm : Form
                 circle.Radius = st.radius;
                 // Points that are not nearby objects get a red pin and a red ring; nearby objects
                 // get green ones.
-                if((Stop.TYPE_OF_POINT)st.type != Stop.TYPE_OF_POINT.NEAR_OBJ_POINT)
+                if(st.type != Stop.TYPE_OF_POINT.NEAR_OBJ_POINT)
                 {
                     //иконка и цвет маркера в воодном пункте
                     marker = new GMarkerGoogle
@@ -163,8 +163,8 @@ public partial class GMapForm : Form
             // The first stop is added again at the end, so the line drawn on the map returns to
             // its start.
             if (stopsMarkers.Count > 0) {
-                StopDescr lastStop = stopsMarkers[0];
-                stops.Add(new PointLatLng(lastStop.pointLat, lastStop.pointLong));
+                StopDescr firstStop = stopsMarkers[0];
+                stops.Add(new PointLatLng(firstStop.pointLat, firstStop.pointLong));
             }
             GMapRoute route = new GMapRoute(stops, "");//пустая строка - без описания маршрута
             routesOverlay.Routes.Add(route);
@@ -368,7 +368,6 @@ public partial class GMapForm : Form
     //проверка корректности выбранных координат
     private void TryToConvertToDouble(ref double setVal, String str)
     {
-        double tmp = 0.0;
         // The separator is swapped so that "50.45" and "50,45" both parse under either culture's
         // separator.
         char decSep = Convert.ToChar(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
@@ -382,9 +381,7 @@ public partial class GMapForm : Form
         try
         {
             // The value is rounded to 5 decimals, the same precision that map clicks produce.
-            tmp = Math.Round(Convert.ToDouble(str), 5);
-            setVal = tmp;
-            str = tmp.ToString();
+            setVal = Math.Round(Convert.ToDouble(str), 5);
         }
         catch
         {
@@ -394,7 +391,6 @@ public partial class GMapForm : Form
                 "Ошибка",
                 MessageBoxButtons.OK,
                 MessageBoxIcon.Hand);
-            str = setVal.ToString();
         }
     }
 };
