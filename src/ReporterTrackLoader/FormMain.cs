@@ -292,11 +292,11 @@ namespace ReporterTrackLoader
                 dataGridViewStops.DataSource = null;
                 return;
                 }                
-            BindingList<Stop> reportDataTable = track.Stops;
+            BindingList<Stop> stops = track.Stops;
             // The grid is rebound and refilled only when a different route is selected. Rebinding
             // the same list would reset the selection.
-            if (!Object.ReferenceEquals (reportDataTable, dataGridViewStops.DataSource)) {
-                dataGridViewStops.DataSource = reportDataTable;
+            if (!Object.ReferenceEquals (stops, dataGridViewStops.DataSource)) {
+                dataGridViewStops.DataSource = stops;
                 ReFillDataGridView();
                 }
             }
