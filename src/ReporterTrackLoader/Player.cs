@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Media;
 
 namespace ReporterTrackLoader
@@ -28,23 +27,7 @@ namespace ReporterTrackLoader
         {
             Close();
             soundPlayer = new SoundPlayer(filePath);
-            audioLength = GetAudioLength(filePath);
-        }
-        /// <summary>
-        /// Data size over byte rate. The data chunk follows the fmt chunk, whose size (16 or 18 in
-        /// the files Wave.CheckWavFileHeader accepts) Wave.GetChunkSize gives; Wave.GetWavTrackLength
-        /// reads only a 44-byte header.
-        /// </summary>
-        static double GetAudioLength(string filePath)
-        {
-            uint chunkSize = Wave.GetChunkSize(filePath);
-            using (BinaryReader reader = new BinaryReader(File.Open(filePath, FileMode.Open, FileAccess.Read)))
-            {
-                reader.BaseStream.Seek(28, SeekOrigin.Begin);
-                uint byteRate = reader.ReadUInt32();
-                reader.BaseStream.Seek(24 + chunkSize, SeekOrigin.Begin);
-                return (double)reader.ReadUInt32() / byteRate;
-            }
+            audioLength = Wave.GetWavTrackLength(filePath);
         }
         public void Play(IntPtr notifyWindow)
         {

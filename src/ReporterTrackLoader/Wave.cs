@@ -200,19 +200,21 @@ namespace ReporterTrackLoader
 
         static public double GetWavTrackLength(String filePath)
         {
+            // An 18-byte fmt chunk puts the data chunk two bytes further on.
+            int extraFmtBytes = (int)GetChunkSize(filePath) - 16;
             using (FileStream fsw = File.Open(filePath, FileMode.Open, FileAccess.Read))
             {
                 BinaryReader br = new BinaryReader(fsw);
 
                 try
                 {
-                    byte[] bufferHead = br.ReadBytes(44);
+                    byte[] bufferHead = br.ReadBytes(44 + extraFmtBytes);
 
 
-                    string chunkIds = System.Text.Encoding.Default.GetString(bufferHead);
+                    string chunkIds = System.Text.Encoding.ASCII.GetString(bufferHead);
 
-                    chunkIds = chunkIds.Remove(40);
-                    chunkIds = chunkIds.Remove(15, 21);
+                    chunkIds = chunkIds.Remove(40 + extraFmtBytes);
+                    chunkIds = chunkIds.Remove(15, 21 + extraFmtBytes);
                     chunkIds = chunkIds.Remove(4, 4);
 
                     if ((chunkIds != "RIFFWAVEfmtdata") && (chunkIds != "RIFFWAVEfmtfact"))
@@ -237,10 +239,10 @@ namespace ReporterTrackLoader
                         if (bitsPerSample > 2)
                             return 0.0;
 
-                    int b_3 = bufferHead[40 + 3];
-                    int b_2 = bufferHead[40 + 2];
-                    int b_1 = bufferHead[40 + 1];
-                    int b_0 = bufferHead[40 + 0];
+                    int b_3 = bufferHead[40 + extraFmtBytes + 3];
+                    int b_2 = bufferHead[40 + extraFmtBytes + 2];
+                    int b_1 = bufferHead[40 + extraFmtBytes + 1];
+                    int b_0 = bufferHead[40 + extraFmtBytes + 0];
 
                     ulong dataSizeInBytes = (ulong)((b_3 << 24) | (b_2 << 16) | (b_1 << 8) | b_0);
 
